@@ -34,7 +34,7 @@ public class ApplicationHomeState : ApplicationBaseState
         view.buttonLanguageSwap.onClick = OnClickLanguage;
 
         // The trophy shows only after the view has finished appearing.
-        _chain.WaitUntil(() => view.state == RenvaTra.Gui.TK2D.View.State.SHOWING);
+        _chain.WaitUntil(() => view.state == View.State.SHOWING);
         _chain.AddAction(() => session.arena.ShowTrophy(0));
     }
 

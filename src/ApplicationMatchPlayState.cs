@@ -52,11 +52,11 @@ public class ApplicationMatchPlayState : ApplicationBaseState
         // it leaves the match.
         if (_pauseView != null)
         {
-            if (Input.GetKeyUp(KeyCode.Escape) && _pauseView.state == RenvaTra.Gui.TK2D.View.State.HIDING)
+            if (Input.GetKeyUp(KeyCode.Escape) && _pauseView.state == View.State.HIDING)
             {
                 GoToSelectLevel();
             }
-            else if (Input.GetKeyUp(KeyCode.Escape) && _pauseView.state == RenvaTra.Gui.TK2D.View.State.SHOWING)
+            else if (Input.GetKeyUp(KeyCode.Escape) && _pauseView.state == View.State.SHOWING)
             {
                 ResumeGame();
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using RenvaTra.Billing;
 using RenvaTra.ApplicationStates;
 
 public class ApplicationRestorePurchasesState : ApplicationBaseState

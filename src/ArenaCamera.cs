@@ -128,7 +128,7 @@ public class ArenaCamera : MonoBehaviour
 	/// <summary>
 	/// Same sequence as TransitionToState, but each clip goes through ImmidiateTransition.
 	/// </summary>
-	public void ImmidiateToState(ArenaCameraTransition pTransition, System.Action pOnComplete)
+	public void ImmidiateToState(ArenaCameraTransition pTransition, System.Action pOnComplete = null)
 	{
 		chain.Clear();
 		

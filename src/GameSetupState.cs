@@ -1,6 +1,5 @@
 using UnityEngine;
 using RenvaTra.InCommon;
-using RenvaTra.Debugging;
 using RenvaTra.ApplicationStates;
 
 using Camera = UnityEngine.Camera;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Hello.Validation;
-using RenvaTra.SemanticSaiko;
 using RenvaTra.ProgrammableResource;
 
 public class GenericPopupView : LocalizedView

@@ -1,5 +1,4 @@
 using Hello.Validation;
-using RenvaTra.Gui.TK2D;
 
 public class HomeView : LocalizedView 
 {

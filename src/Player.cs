@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using RenvaTra.InCommon;
-using RenvaTra.Debugging;
 using RenvaTra.ChainReaction;
 using RenvaTra.ApplicationStates;
 
