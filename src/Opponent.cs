@@ -5,8 +5,9 @@ using RenvaTra.InCommon;
 using RenvaTra.ChainReaction;
 
 /// <summary>
-/// An opponent walks its path on its grid one node a turn (LOOP or PINGPONG), unless it is static,
-/// a blocker or a turret. A turret tackles a ball carrier anywhere on its grid.
+/// An opponent walks its path on its grid one node a turn (LOOP or PINGPONG), unless it is static
+/// or a turret. A blocker keeps players off its node; a turret tackles a ball carrier anywhere on its
+/// grid.
 /// </summary>
 public class Opponent : PlayerBase, IStepAgent
 {
@@ -34,7 +35,7 @@ public class Opponent : PlayerBase, IStepAgent
 
 	public override bool canMove
 	{
-		get { return playerType == PlayerType.NORMAL || playerType == PlayerType.DRIBBLER || playerType == PlayerType.SLENDER; }
+		get { return playerType != PlayerType.STATIC && playerType != PlayerType.TURRET; }
 	}
 
 	/// <summary>

@@ -1,14 +1,12 @@
 /*
  * Stand-in for Unibill, the billing library. It answers unpaid: initialising succeeds, a purchase never
- * completes and is reported failed, and a restore succeeds and restores nothing. The catalogue comes
- * from Resources/unibillInventory; purchase counts and currency balances are kept in PlayerPrefs, as
- * the billing service would keep them, so they survive restarts.
+ * completes and is reported failed, and a restore succeeds and restores nothing. No store can be
+ * reached for the catalogue, so an item is known by its id alone and has no price. Purchase counts and
+ * currency balances are kept in PlayerPrefs, as the billing service would keep them, so they survive
+ * restarts.
  */
 using System;
-using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
-using System.Text.Json;
 using UnityEngine;
 
 public enum UnibillState
@@ -36,31 +34,18 @@ public static class Unibiller
 	public static event Action<PurchasableItem> onPurchaseCancelled;
 	public static event Action<bool> onTransactionsRestored;
 
-	static List<PurchasableItem> _items;
-
-	static List<PurchasableItem> items
-	{
-		get
-		{
-			if (_items == null)
-			{
-				var asset = (TextAsset)Resources.Load("unibillInventory", typeof(TextAsset));
-				_items = asset == null ? new List<PurchasableItem>() : JsonSerializer.Deserialize<List<PurchasableItem>>(asset.text);
-			}
-			return _items;
-		}
-	}
+	public static bool isInitialised { get; private set; }
 
 	public static void Initialise()
 	{
-		_items = null;
-		if (onBillerReady != null) onBillerReady(items.Count > 0 ? UnibillState.SUCCESS : UnibillState.CRITICAL_ERROR);
+		isInitialised = true;
+		if (onBillerReady != null) onBillerReady(UnibillState.SUCCESS);
 	}
 
 	/// <summary>No payment can be made here, so every purchase fails.</summary>
 	public static void initiatePurchase(string pId, string pDeveloperPayload)
 	{
-		var item = GetPurchasableItemById(pId) ?? new PurchasableItem { Id = pId, name = pId };
+		var item = GetPurchasableItemById(pId);
 		Debug.Log("Billing: no payment can be made for " + pId);
 		if (onPurchaseFailed != null) onPurchaseFailed(item);
 	}
@@ -91,5 +76,9 @@ public static class Unibiller
 		return true;
 	}
 
-	public static PurchasableItem GetPurchasableItemById(string pId) { return items.FirstOrDefault(i => i.Id == pId); }
+	/// <summary>Known once the biller is initialised; without a store the price is unknown.</summary>
+	public static PurchasableItem GetPurchasableItemById(string pId)
+	{
+		return isInitialised ? new PurchasableItem { Id = pId, name = pId } : null;
+	}
 }

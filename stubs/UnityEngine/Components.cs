@@ -243,7 +243,7 @@ namespace UnityEngine
 		public Vector3 rotation;
 	}
 
-	public class Animation : Behaviour
+	public class Animation : MonoBehaviour
 	{
 		public List<AnimationClip> clips = new List<AnimationClip>();
 		AnimationClip _current;

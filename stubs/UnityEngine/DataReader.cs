@@ -75,10 +75,12 @@ namespace UnityEngine
 			if (e.TryGetProperty("scale", out var scale)) go.transform.localScale = (Vector3)Read(scale, typeof(Vector3));
 			if (e.TryGetProperty("components", out var comps))
 			{
+				var populated = new HashSet<Component>();
 				foreach (var c in comps.EnumerateArray())
 				{
 					var type = FindType(c.GetProperty("type").GetString());
-					var component = go.components.FirstOrDefault(x => x.GetType() == type) ?? go.AddComponent(type);
+					var component = go.components.FirstOrDefault(x => x.GetType() == type && !populated.Contains(x)) ?? go.AddComponent(type);
+					populated.Add(component);
 					Populate(component, c);
 				}
 			}
