@@ -59,6 +59,7 @@ namespace UnityEngine
 		/// <summary>Drops every object and state, for a fresh start in the same process.</summary>
 		public static void Reset()
 		{
+			foreach (var root in roots.ToArray()) root.DestroyTree();
 			roots.Clear(); behaviours.Clear(); coroutines.Clear(); loads.Clear(); _scheduled.Clear(); errors.Clear();
 			quitRequested = false;
 			openedUrls.Clear();
