@@ -84,7 +84,7 @@ public static class Host
 
 	static string Click(string pPath)
 	{
-		var target = Find(pPath, o => o.GetComponent<tk2dUIItem>() != null);
+		var target = Find(pPath, o => o.GetComponent<tk2dUIItem>() != null && o.GetComponent<tk2dUIItem>().canBeClicked);
 		if (target == null) return "no button at " + pPath + "\n";
 		if (!target.GetComponent<tk2dUIItem>().SimulateClick()) return "cannot click " + pPath + " (hidden or not taking input)\n";
 		Wait(STEP);
