@@ -56,7 +56,8 @@ namespace UnityEngine
 
 		public static IEnumerable<GameObject> rootObjects { get { return roots.ToArray(); } }
 
-		/// <summary>Drops every object and state, for a fresh start in the same process.</summary>
+		/// <summary>Drops every scene object and the frame state, for a fresh start in the same process;
+		/// loaded assets stay, as they would in one process.</summary>
 		public static void Reset()
 		{
 			foreach (var root in roots.ToArray()) root.DestroyTree();
@@ -65,7 +66,6 @@ namespace UnityEngine
 			openedUrls.Clear();
 			Time.Reset();
 			Input.Reset();
-			Resources.Clear();
 			PlayerPrefs.Reload();
 			Application.loadedLevelName = null;
 		}
@@ -334,8 +334,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
 		internal static readonly Dictionary<string, Object> named = new Dictionary<string, Object>();
 		static bool _allLoaded;
-
-		internal static void Clear() { _loaded.Clear(); named.Clear(); _allLoaded = false; }
 
 		public static Object Load(string pPath) { return Load(pPath, typeof(Object)); }
 

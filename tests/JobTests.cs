@@ -1,0 +1,184 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// One test a job of the guide, each through the host from a fresh start.
+/// </summary>
+public class JobTests
+{
+	[Fact]
+	public void LaunchShowsLoadingThenPresentedByThenHome()
+	{
+		PlayerPrefs.folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid().ToString("N"));
+		Host.Start();
+		Assert.Contains("view LoadingView", Play.Run("wait 0.5", "screen"));
+		Assert.Contains("view PresentedByView", Play.Run("wait 3.5", "screen"));
+		string home = Play.Run("wait 6", "screen");
+		Assert.Contains("state: ApplicationHomeState", home);
+		Assert.Contains("\"Official album\" (Font Latin)", home);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void HomeSwapsLanguageOpensMusicAndQuitsOnEscape()
+	{
+		Play.Launch();
+		Play.Run("click Button Music");
+		Assert.Equal(ApplicationSettings.musicURL, Engine.openedUrls.Single());
+
+		string chinese = Play.Run("click Button Language Swap", "wait 3", "screen");
+		Assert.Contains("\"官方专辑\" (Font Chinese)", chinese);
+		Assert.Contains("[language_en]", chinese);
+		Assert.Contains("\"官方专辑\"", Play.Launch(pFreshPrefs: false) + Play.Screen());
+		Assert.Contains("\"Official album\" (Font Latin)", Play.Run("key E", "screen"));
+
+		Play.Run("key Escape");
+		Assert.True(Engine.quitRequested);
+	}
+
+	[Fact]
+	public void PackSelectShowsStatesAndStarsAndGoesBack()
+	{
+		Play.Launch();
+		Play.SaveRecord("PACK1-1", 4);
+		Play.Launch(pFreshPrefs: false);
+		string packs = Play.Run("click Button Play", "wait 2", "screen");
+		Assert.Contains("PackButton-1 [pack_partly_unlocked]", packs);
+		Assert.Contains("PackButton-1/SubTitle: \"1/3\"", packs);
+		Assert.Contains("PackButton-2 [pack_locked]", packs);
+		Assert.Contains("button Button-Restore", packs);
+		Assert.Contains("ApplicationHomeState", Play.Run("click SelectPackView/Button Home", "wait 2", "screen"));
+	}
+
+	[Fact]
+	public void TeamSelectShowsAFlagOnEachTeamAndGoesBack()
+	{
+		Play.Launch();
+		string teams = Play.Run("click Button Play", "wait 2", "click PackRow-1/PackButton-1", "wait 2", "screen");
+		Assert.Contains("TeamButton-1/Flag [flag_swe]", teams);
+		Assert.Contains("TeamButton-6/Flag [flag_ned]", teams);
+		Assert.Contains("ApplicationSelectPackState", Play.Run("key Escape", "wait 2", "screen"));
+	}
+
+	[Fact]
+	public void LevelSelectShowsEachLevelsStateAndGoesBack()
+	{
+		Play.Launch();
+		Play.SaveRecord("PACK1-1", 6);
+		Play.Launch(pFreshPrefs: false);
+		string levels = Play.Run("click Button Play", "wait 2", "click PackRow-1/PackButton-1", "wait 2",
+			"click TeamRow-1/TeamButton-1", "wait 2", "screen");
+		Assert.Contains("LevelButton-1 [level_played]", levels);
+		Assert.Contains("LevelButton-2 [level_unlocked]", levels);
+		Assert.Contains("LevelButton-3 [level_locked] (disabled)", levels);
+		Assert.Contains("sprite Trophy1 GUI", levels);
+		Assert.Contains("ApplicationSelectTeamState", Play.Run("click SelectLevelView/Button Home", "wait 2", "screen"));
+	}
+
+	[Fact]
+	public void MatchStartShowsTheLevelAndTeamsThenTheTutorial()
+	{
+		Play.Launch();
+		Play.ToLevel(1);
+		string start = Play.Screen();
+		Assert.Contains("Headline: \"Match 1\"", start);
+		Assert.Contains("Star Text: \"Score in 4 moves for a star\"", start);
+		Assert.Contains("Team1/TeamName: \"Sweden\"", start);
+		Assert.Contains("Team2/Flags/Flag Sprite [flag_bra]", start);
+		Assert.Contains("Text-Title: \"Shooting\"", Play.Run("wait 3.5", "screen"));
+		Assert.Contains("view MatchHUDView", Play.Run("click GenericPopupView/Button-OK", "wait 3", "screen"));
+	}
+
+	[Fact]
+	public void MatchPlayMovesStepsOpponentsAndScores()
+	{
+		Play.Launch();
+		Play.ToLevel(1);
+		Play.Kickoff();
+		string first = Play.Run("drag Players/Striker Grid-1/B", "wait 2", "screen");
+		Assert.Contains("Level: \"Moves: 1\"", first);
+		Assert.Contains("player Striker NORMAL on B (DEFAULT), holds the ball", first);
+		Assert.Contains("opponent Defender NORMAL on F", first);
+		string end = Play.Run("drag Players/Striker Grid-1/C", "wait 2", "drag Players/Striker Grid-1/D", "wait 2",
+			"drag Players/Striker Grid-1/E", "wait 6", "screen");
+		Assert.Contains("turn 4, scored", end);
+		Assert.Contains("ApplicationMatchEndState", end);
+	}
+
+	[Fact]
+	public void PauseShowsTheLevelResumesAndGoesHome()
+	{
+		Play.Launch();
+		Play.ToLevel(1);
+		Play.Kickoff();
+		string paused = Play.Run("click Paus", "wait 1", "screen");
+		Assert.Contains("view MatchPauseView", paused);
+		Assert.Contains("Level: \"Match 1\"", paused);
+		Assert.Contains("view MatchHUDView", Play.Run("key Escape", "wait 1", "screen"));
+		Play.Run("key Escape", "wait 1", "click MatchPauseView/Button Home", "wait 3");
+		Assert.Contains("ApplicationSelectLevelState", Play.State());
+	}
+
+	[Fact]
+	public void TheFourthFailGivesAFreeSuperShotOnce()
+	{
+		Play.Launch();
+		Play.ToLevel(1);
+		Play.Kickoff();
+		Play.Run("click Replay", "wait 3", "click Replay", "wait 3", "click Replay", "wait 3", "click Replay", "wait 2");
+		Assert.Contains("Text-Title: \"A gift for you\"", Play.Screen());
+		Assert.Contains("Button-SuperShot/Text: \"1\"", Play.Run("click GenericPopupView/Button-OK", "wait 3", "screen"));
+		Assert.Equal(1, PlayerPrefs.GetInt(UnibillStore.CURRENCY_SUPER_SHOT));
+	}
+
+	[Fact]
+	public void WinningSavesTheRecordAndNextPlaysTheNextLevel()
+	{
+		Play.Launch();
+		Play.ToLevel(1);
+		Play.Kickoff();
+		string end = Play.Run("drag Players/Striker Grid-1/B", "wait 2", "drag Players/Striker Grid-1/C", "wait 2",
+			"drag Players/Striker Grid-1/D", "wait 2", "drag Players/Striker Grid-1/E", "wait 6", "screen");
+		Assert.Contains("Banner/Moves: \"Perfect! Right on target.\"", end);
+		Assert.Contains("sprite Star [star]", end);
+		Assert.Equal(4, LevelSaveData.Load("PACK1-1").turns);
+		Assert.Contains("Headline: \"Match 2\"", Play.Run("click MatchEndView/Button Play", "wait 4", "screen"));
+	}
+
+	[Fact]
+	public void TheLastLevelLeadsToTheChampionScreenAndBackHome()
+	{
+		Play.Launch();
+		Play.SaveRecord("PACK1-2", 4);
+		Play.Launch(pFreshPrefs: false);
+		Play.ToLevel(3);
+		Play.Run("wait 5");
+		string end = Play.Run("drag Players/Dribbler Grid-1/B", "wait 3", "drag Players/Dribbler Grid-1/C", "wait 3",
+			"drag Players/Dribbler Grid-1/D", "wait 3", "drag Players/Dribbler Grid-1/E", "wait 6", "screen");
+		Assert.Contains("ApplicationMatchEndState", end);
+		Assert.DoesNotContain("button Button Home", end);
+		string champion = Play.Run("click MatchEndView/Button Play", "wait 4", "screen");
+		Assert.Contains("state: ApplicationChampionState", champion);
+		Assert.Contains("trophy Trophy-1 (SHOW)", champion);
+		Assert.Contains("ApplicationHomeState", Play.Run("key Escape", "wait 3", "screen"));
+	}
+
+	[Fact]
+	public void StoreFailsUnpaidAndShowsItsErrorOffline()
+	{
+		Play.Launch();
+		Assert.True(Play.Session().store.isInitialized);
+		Play.ToLevel(1);
+		Play.Kickoff();
+		string offer = Play.Run("click Button-SuperShot", "wait 1", "screen");
+		Assert.Contains("Text-Title: \"Super shot\"", offer);
+		Assert.Contains("Text-Extra", offer);
+		Assert.Contains("Button-SuperShot/Text: \"0\"", Play.Run("click GenericPopupView/Button-OK", "wait 1", "screen"));
+		Assert.DoesNotContain("GenericPopupView", Play.Screen());
+
+		string error = Play.Run("offline", "click Button-SuperShot", "wait 1", "click GenericPopupView/Button-OK", "wait 1", "screen");
+		Assert.Contains("Text-Title: \"Store unavailable\"", error);
+		Assert.DoesNotContain("GenericPopupView", Play.Run("click GenericPopupView/Button-Cancel", "wait 1", "screen"));
+	}
+}

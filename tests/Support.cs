@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the game through the host as a user would: a fresh engine and fresh PlayerPrefs, then host
+/// commands. Keeps the prefs folder so a test can restart on it.
+/// </summary>
+public static class Play
+{
+	const BindingFlags PRIVATE = BindingFlags.Instance | BindingFlags.NonPublic;
+
+	public static string Launch(string pScene = null, bool pFreshPrefs = true)
+	{
+		if (pFreshPrefs) PlayerPrefs.folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Host.Start(pScene);
+		return Run("wait 8");
+	}
+
+	public static string Run(params string[] pLines)
+	{
+		return string.Concat(pLines.Select(Host.Run));
+	}
+
+	public static string Screen() { return Host.Screen(); }
+
+	public static ApplicationSession Session()
+	{
+		var runner = UnityEngine.Object.FindObjectOfType<ApplicationRunner>();
+		return (ApplicationSession)typeof(ApplicationRunner).GetField("_session", PRIVATE).GetValue(runner);
+	}
+
+	public static string State()
+	{
+		return Screen().Split('\n')[1];
+	}
+
+	/// <summary>From the home screen to the start of a level of the first pack with the first team.</summary>
+	public static void ToLevel(int pLevel, int pPack = 1)
+	{
+		Run("click Button Play", "wait 2", "click PackRow-1/PackButton-" + pPack, "wait 2",
+			"click TeamRow-1/TeamButton-1", "wait 2", "click LevelRow-1/LevelButton-" + pLevel, "wait 3");
+	}
+
+	/// <summary>Past the tutorial popup into play.</summary>
+	public static void Kickoff()
+	{
+		Run("click Button-Continue", "wait 2", "click GenericPopupView/Button-OK", "wait 3");
+	}
+
+	public static void SaveRecord(string pIdentifier, int pTurns)
+	{
+		PlayerPrefs.SetString(pIdentifier, new LevelSaveData { identifier = pIdentifier, winner = "SWE", loser = "BRA", turns = pTurns }.ToString());
+	}
+}
