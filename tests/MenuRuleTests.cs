@@ -1,0 +1,70 @@
+using System.IO;
+using RenvaTra.ProgrammableResource;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The level and pack rules behind the menus, on the game's own data.
+/// </summary>
+public class MenuRuleTests
+{
+	public MenuRuleTests()
+	{
+		PlayerPrefs.folder = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid().ToString("N"));
+		Play.SaveRecord("PACK1-1", 4);
+		Play.SaveRecord("PACK1-2", 6);
+		LevelDatabase.Load();
+	}
+
+	LevelPack pack1 { get { return LevelDatabase.GetPackByIndex(0); } }
+
+	[Fact]
+	public void LevelStateFollowsTheRecordAgainstItsTurns()
+	{
+		Assert.Equal(LevelSettings.State.STAR, pack1.GetLevelByID(1).state);
+		Assert.Equal(LevelSettings.State.PLAYED, pack1.GetLevelByID(2).state);
+		Assert.Equal(LevelSettings.State.LOCKED, pack1.GetLevelByID(3).state);
+		Assert.Equal(LevelSettings.State.UNLOCKED, LevelDatabase.GetPackByIndex(1).GetLevelByID(1).state);
+	}
+
+	[Fact]
+	public void TheLevelAfterACompletedOneIsUnlocked()
+	{
+		Assert.Equal(LevelSettings.State.UNLOCKED, LevelDatabase.GetLevelState(pack1, 3));
+		Assert.Equal(LevelSettings.State.LOCKED, LevelDatabase.GetLevelState(pack1, 9));
+	}
+
+	[Fact]
+	public void StarsCountLevelsWhoseRecordIsTheirTarget()
+	{
+		Assert.Equal(1, pack1.GetCollectedStars());
+		Assert.Equal(3, pack1.GetTotalStars());
+	}
+
+	[Fact]
+	public void LookupsOutOfRangeGiveNothing()
+	{
+		Assert.Null(LevelDatabase.GetLevelByID("PACK1", 4));
+		Assert.Null(LevelDatabase.GetPackByIndex(2));
+		Assert.Equal("Pack1-Level-3", LevelDatabase.GetNextLevel(pack1.GetLevelByID(2)).name);
+		Assert.Null(LevelDatabase.GetNextLevel(pack1.GetLevelByID(3)));
+	}
+
+	[Fact]
+	public void AnUnknownLanguageCodeFallsBackToEnglish()
+	{
+		var session = new ApplicationSession();
+		Assert.Equal(ApplicationLanguages.Languages.ENGLISH, session.FindLocaleSetting("xx").language);
+		Assert.Equal(ApplicationLanguages.Languages.CHINESE, session.FindLocaleSetting("cn").language);
+	}
+
+	[Fact]
+	public void TheRecordKeepsTheFewestMoves()
+	{
+		var level = pack1.GetLevelByID(1);
+		LevelDatabase.Save(new LevelSaveData { identifier = level.identifier, turns = 7 }, level);
+		Assert.Equal(4, level.record);
+		LevelDatabase.Save(new LevelSaveData { identifier = level.identifier, turns = 3 }, level);
+		Assert.Equal(3, LevelSaveData.Load(level.identifier).turns);
+	}
+}
