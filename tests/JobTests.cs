@@ -10,7 +10,7 @@ public class JobTests
 	[Fact]
 	public void LaunchShowsLoadingThenPresentedByThenHome()
 	{
-		PlayerPrefs.folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid().ToString("N"));
+		PlayerPrefs.folder = Play.FreshFolder();
 		Host.Start();
 		Assert.Contains("view LoadingView", Play.Run("wait 0.5", "screen"));
 		Assert.Contains("view PresentedByView", Play.Run("wait 3.5", "screen"));
@@ -18,6 +18,9 @@ public class JobTests
 		Assert.Contains("state: ApplicationHomeState", home);
 		Assert.Contains("\"Official album\" (Font Latin)", home);
 		Assert.Empty(Engine.errors);
+
+		Host.Start("Arena");
+		Assert.Equal("state: ApplicationHomeState", Play.Run("wait 10", "screen").Split('\n')[1]);
 	}
 
 	[Fact]
@@ -40,9 +43,7 @@ public class JobTests
 	[Fact]
 	public void PackSelectShowsStatesAndStarsAndGoesBack()
 	{
-		Play.Launch();
-		Play.SaveRecord("PACK1-1", 4);
-		Play.Launch(pFreshPrefs: false);
+		Play.LaunchWithRecords(("PACK1-1", 4));
 		string packs = Play.Run("click Button Play", "wait 2", "screen");
 		Assert.Contains("PackButton-1 [pack_partly_unlocked]", packs);
 		Assert.Contains("PackButton-1/SubTitle: \"1/3\"", packs);
@@ -64,9 +65,7 @@ public class JobTests
 	[Fact]
 	public void LevelSelectShowsEachLevelsStateAndGoesBack()
 	{
-		Play.Launch();
-		Play.SaveRecord("PACK1-1", 6);
-		Play.Launch(pFreshPrefs: false);
+		Play.LaunchWithRecords(("PACK1-1", 6));
 		string levels = Play.Run("click Button Play", "wait 2", "click PackRow-1/PackButton-1", "wait 2",
 			"click TeamRow-1/TeamButton-1", "wait 2", "screen");
 		Assert.Contains("LevelButton-1 [level_played]", levels);
@@ -149,9 +148,7 @@ public class JobTests
 	[Fact]
 	public void TheLastLevelLeadsToTheChampionScreenAndBackHome()
 	{
-		Play.Launch();
-		Play.SaveRecord("PACK1-2", 4);
-		Play.Launch(pFreshPrefs: false);
+		Play.LaunchWithRecords(("PACK1-2", 4));
 		Play.ToLevel(3);
 		Play.Run("wait 5");
 		string end = Play.Run("drag Players/Dribbler Grid-1/B", "wait 3", "drag Players/Dribbler Grid-1/C", "wait 3",

@@ -19,10 +19,7 @@ public class MatchRuleTests
 
 	static void Start(int pLevel, int pPack = 1)
 	{
-		Play.Launch();
-		Play.SaveRecord("PACK1-1", 4);
-		Play.SaveRecord("PACK1-2", 4);
-		Play.Launch(pFreshPrefs: false);
+		Play.LaunchWithRecords(("PACK1-1", 4), ("PACK1-2", 4));
 		Play.ToLevel(pLevel, pPack);
 		Play.Run(pLevel == 3 ? "wait 5" : "wait 0");
 		if (pLevel != 3) Play.Kickoff();

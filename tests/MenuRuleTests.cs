@@ -10,7 +10,7 @@ public class MenuRuleTests
 {
 	public MenuRuleTests()
 	{
-		PlayerPrefs.folder = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid().ToString("N"));
+		PlayerPrefs.folder = Play.FreshFolder();
 		Play.SaveRecord("PACK1-1", 4);
 		Play.SaveRecord("PACK1-2", 6);
 		LevelDatabase.Load();

@@ -17,10 +17,16 @@ public static class Play
 
 	public static string Launch(string pScene = null, bool pFreshPrefs = true)
 	{
-		if (pFreshPrefs) PlayerPrefs.folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		if (pFreshPrefs) PlayerPrefs.folder = FreshFolder();
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Host.Start(pScene);
 		return Run("wait 8");
+	}
+
+	/// <summary>A new, empty PlayerPrefs folder under one folder for all test runs.</summary>
+	public static string FreshFolder()
+	{
+		return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 	}
 
 	public static string Run(params string[] pLines)
@@ -52,6 +58,14 @@ public static class Play
 	public static void Kickoff()
 	{
 		Run("click Button-Continue", "wait 2", "click GenericPopupView/Button-OK", "wait 3");
+	}
+
+	/// <summary>A fresh start on levels already played: each identifier with its record.</summary>
+	public static void LaunchWithRecords(params (string identifier, int turns)[] pRecords)
+	{
+		Launch();
+		foreach (var record in pRecords) SaveRecord(record.identifier, record.turns);
+		Launch(pFreshPrefs: false);
 	}
 
 	public static void SaveRecord(string pIdentifier, int pTurns)
