@@ -207,5 +207,7 @@ public static class Host
 				p.node != null ? p.node.name + " (" + p.node.nodeType + ")" : "-", p.hasBall ? ", holds the ball" : "");
 		}
 		if (session.ball != null && !session.ball.hasController) sb.AppendLine("  the ball is loose");
+		var keeper = session.goalkeeper != null ? session.goalkeeper.GetComponentInChildren<Animator>() : null;
+		if (keeper != null) sb.AppendFormat("  goalkeeper ({0})\n", keeper.lastTrigger);
 	}
 }

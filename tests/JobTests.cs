@@ -102,6 +102,7 @@ public class JobTests
 		string end = Play.Run("drag Players/Striker Grid-1/C", "wait 2", "drag Players/Striker Grid-1/D", "wait 2",
 			"drag Players/Striker Grid-1/E", "wait 6", "screen");
 		Assert.Contains("turn 4, scored", end);
+		Assert.Contains("goalkeeper (GoalieThrow", end);
 		Assert.Contains("ApplicationMatchEndState", end);
 	}
 

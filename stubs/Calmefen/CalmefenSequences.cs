@@ -15,10 +15,6 @@ namespace CalmefenSequences
 		bool _playing;
 		Action _onComplete;
 
-		public bool isPlaying { get { return _playing; } }
-		/// <summary>0 at the start, 1 at the end.</summary>
-		public float progress { get { return length <= 0 ? 1f : Mathf.Clamp01(_time / length); } }
-
 		/// <summary>Plays from the start; the callback runs once the length has passed.</summary>
 		public void Play(Action pOnComplete = null)
 		{

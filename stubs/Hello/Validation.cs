@@ -26,7 +26,6 @@ namespace Hello.Validation
 	public class ValidationResultHandler
 	{
 		public readonly List<string> errors = new List<string>();
-		public bool hasErrors { get { return errors.Count > 0; } }
 		public void AddError(string pMessage) { errors.Add(pMessage); }
 	}
 

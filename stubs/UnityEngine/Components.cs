@@ -65,10 +65,8 @@ namespace UnityEngine
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public void Rotate(Vector3 pAxis, float pAngle) { localRotation = localRotation * Quaternion.AngleAxis(pAngle, pAxis); }
 		public void LookAt(Vector3 pTarget) { rotation = Quaternion.LookRotation(pTarget - position); }
@@ -117,9 +115,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public void SetColor(string pName, Color pColor) { colors[pName] = pColor; }
-		public Color GetColor(string pName) { return colors.TryGetValue(pName, out var c) ? c : Color.white; }
 	}
 
 	public class Renderer : Component
@@ -151,7 +147,6 @@ namespace UnityEngine
 	{
 		static readonly string[] _names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Player", "Node", "GUI" };
 		public static int NameToLayer(string pName) { return Array.IndexOf(_names, pName); }
-		public static string LayerToName(int pLayer) { return pLayer >= 0 && pLayer < _names.Length ? _names[pLayer] : string.Empty; }
 	}
 
 	public static class Physics
@@ -172,7 +167,7 @@ namespace UnityEngine
 					if (Intersect(pRay, c - Abs(half), c + Abs(half), out float d) && d <= pDistance && d < best)
 					{
 						best = d;
-						pHit = new RaycastHit { collider = box, distance = d, point = pRay.GetPoint(d) };
+						pHit = new RaycastHit { collider = box, distance = d };
 					}
 				}
 			}
@@ -250,7 +245,6 @@ namespace UnityEngine
 		float _time;
 
 		public bool isPlaying { get { return _current != null; } }
-		public string playing { get { return _current != null ? _current.name : string.Empty; } }
 		public AnimationClip GetClip(string pName) { return clips.FirstOrDefault(c => c.name == pName); }
 
 		public bool Play(string pName)
@@ -312,12 +306,9 @@ namespace UnityEngine
 		{
 			get { return _startAt >= 0 && Time.time >= _startAt && (loop || clip == null || Time.time < _startAt + clip.length); }
 		}
-		/// <summary>True from the Play call until the clip ends, including the delay.</summary>
-		internal bool pending { get { return _startAt >= 0 && (loop || clip == null || Time.time < _startAt + clip.length); } }
 
 		public void Play() { _startAt = Time.time; }
 		public void PlayDelayed(float pDelay) { _startAt = Time.time + pDelay; }
-		public void Stop() { _startAt = -1f; }
 	}
 
 	public static class Gizmos

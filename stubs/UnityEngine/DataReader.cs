@@ -151,11 +151,10 @@ namespace UnityEngine
 			if (t == typeof(float)) return e.GetSingle();
 			if (t == typeof(double)) return e.GetDouble();
 			if (t.IsEnum) return e.ValueKind == JsonValueKind.String ? Enum.Parse(t, e.GetString()) : Enum.ToObject(t, e.GetInt32());
-			if (t == typeof(Vector3) || t == typeof(Vector2) || t == typeof(Color) || t == typeof(Quaternion))
+			if (t == typeof(Vector3) || t == typeof(Color) || t == typeof(Quaternion))
 			{
 				var f = e.EnumerateArray().Select(x => x.GetSingle()).ToArray();
 				if (t == typeof(Vector3)) return new Vector3(f[0], f[1], f.Length > 2 ? f[2] : 0);
-				if (t == typeof(Vector2)) return new Vector2(f[0], f[1]);
 				if (t == typeof(Quaternion)) return Quaternion.Euler(f[0], f[1], f[2]);
 				return new Color(f[0], f[1], f[2], f.Length > 3 ? f[3] : 1f);
 			}

@@ -180,7 +180,6 @@ namespace UnityEngine
 			{
 				foreach (var root in roots.ToArray()) if (!root.persistent) Object.Destroy(root);
 				Application.loadedLevelName = pName;
-				Application.loadedLevel = Array.IndexOf(buildScenes, pName);
 			}
 			var created = new DataReader().ReadScene(File.ReadAllText(file));
 			foreach (var root in created) AwakeTree(root);
@@ -210,48 +209,45 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get; private set; }
-		internal static void Advance(float pDelta) { deltaTime = pDelta; time += pDelta; realtimeSinceStartup += pDelta; frameCount++; }
-		internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0; frameCount = 0; }
+		internal static void Advance(float pDelta) { deltaTime = pDelta; time += pDelta; realtimeSinceStartup += pDelta; }
+		internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0; }
 	}
 
 	public enum KeyCode
 	{
-		None, Escape, Return, Space, E, C, Alpha0, Alpha1, Alpha2, Alpha3, UpArrow, DownArrow, LeftArrow, RightArrow, Backspace
+		None, Escape, E, C, Alpha1, Alpha2, DownArrow
 	}
 
 	/// <summary>Keys and the mouse, fed by the host: a press or release is seen for one frame.</summary>
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> _held = new HashSet<KeyCode>(), _down = new HashSet<KeyCode>(), _up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> _down = new HashSet<KeyCode>(), _up = new HashSet<KeyCode>();
 		static bool _mouseHeld, _mouseDown, _mouseUp;
 		public static Vector3 mousePosition { get; private set; }
 
-		public static bool GetKey(KeyCode k) { return _held.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return _down.Contains(k); }
 		public static bool GetKeyUp(KeyCode k) { return _up.Contains(k); }
 		public static bool GetMouseButton(int b) { return b == 0 && _mouseHeld; }
 		public static bool GetMouseButtonDown(int b) { return b == 0 && _mouseDown; }
 		public static bool GetMouseButtonUp(int b) { return b == 0 && _mouseUp; }
 
-		public static void PressKey(KeyCode k) { _held.Add(k); _down.Add(k); }
-		public static void ReleaseKey(KeyCode k) { _held.Remove(k); _up.Add(k); }
+		public static void PressKey(KeyCode k) { _down.Add(k); }
+		public static void ReleaseKey(KeyCode k) { _up.Add(k); }
 		public static void PressMouse(Vector3 pPosition) { mousePosition = pPosition; _mouseHeld = true; _mouseDown = true; }
 		public static void MoveMouse(Vector3 pPosition) { mousePosition = pPosition; }
 		public static void ReleaseMouse(Vector3 pPosition) { mousePosition = pPosition; _mouseHeld = false; _mouseUp = true; }
 
 		internal static void EndFrame() { _down.Clear(); _up.Clear(); _mouseDown = _mouseUp = false; }
-		internal static void Reset() { EndFrame(); _held.Clear(); _mouseHeld = false; mousePosition = Vector3.zero; }
+		internal static void Reset() { EndFrame(); _mouseHeld = false; mousePosition = Vector3.zero; }
 	}
 
-	public enum SystemLanguage { English, Chinese, Swedish, German, French, Spanish, Unknown }
+	public enum SystemLanguage { English, Chinese, Unknown }
 	public enum RuntimePlatform { LinuxPlayer, WindowsEditor, OSXEditor, Android, IPhonePlayer }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; }
-		public static int loadedLevel { get; internal set; }
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -312,13 +308,8 @@ namespace UnityEngine
 
 		public static string GetString(string pKey, string pDefault = "") { return values.TryGetValue(pKey, out var v) ? v : pDefault; }
 		public static int GetInt(string pKey, int pDefault = 0) { return values.TryGetValue(pKey, out var v) && int.TryParse(v, out int i) ? i : pDefault; }
-		public static float GetFloat(string pKey, float pDefault = 0) { return values.TryGetValue(pKey, out var v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : pDefault; }
-		public static bool HasKey(string pKey) { return values.ContainsKey(pKey); }
 		public static void SetString(string pKey, string pValue) { values[pKey] = pValue; Save(); }
 		public static void SetInt(string pKey, int pValue) { SetString(pKey, pValue.ToString()); }
-		public static void SetFloat(string pKey, float pValue) { SetString(pKey, pValue.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-		public static void DeleteKey(string pKey) { values.Remove(pKey); Save(); }
-		public static void DeleteAll() { values.Clear(); Save(); }
 
 		public static void Save()
 		{

@@ -248,13 +248,10 @@ namespace UnityEngine
 			co.Step();
 			return co;
 		}
-
-		public static void print(object pMessage) { Debug.Log(pMessage); }
 	}
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T), true); }
 	}
 
 	public class TextAsset : Object

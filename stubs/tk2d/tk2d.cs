@@ -15,7 +15,6 @@ public class tk2dTextMesh : MonoBehaviour
 	public string text = string.Empty;
 	public tk2dFontData font;
 	public Vector3 scale = Vector3.one;
-	public Color color = Color.white;
 	/// <summary>The text as last committed to the mesh.</summary>
 	public string committedText { get; private set; }
 
