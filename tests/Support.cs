@@ -29,9 +29,12 @@ public static class Play
 		return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 	}
 
+	/// <summary>Runs host commands; a script's exception fails the test.</summary>
 	public static string Run(params string[] pLines)
 	{
-		return string.Concat(pLines.Select(Host.Run));
+		string output = string.Concat(pLines.Select(Host.Run));
+		Assert.True(Engine.errors.Count == 0, Engine.errors.Count > 0 ? Engine.errors[0].ToString() : "");
+		return output;
 	}
 
 	public static string Screen() { return Host.Screen(); }
