@@ -95,12 +95,12 @@ public class JobTests
 		Play.Launch();
 		Play.ToLevel(1);
 		Play.Kickoff();
-		string first = Play.Run("drag Players/Striker Grid-1/B", "wait 2", "screen");
+		string first = Play.Walk("Striker", "Grid-1/B");
 		Assert.Contains("Level: \"Moves: 1\"", first);
 		Assert.Contains("player Striker NORMAL on B (DEFAULT), holds the ball", first);
 		Assert.Contains("opponent Defender NORMAL on F", first);
-		string end = Play.Run("drag Players/Striker Grid-1/C", "wait 2", "drag Players/Striker Grid-1/D", "wait 2",
-			"drag Players/Striker Grid-1/E", "wait 6", "screen");
+		Play.Walk("Striker", "Grid-1/C", "Grid-1/D", "Grid-1/E");
+		string end = Play.Run("wait 4", "screen");
 		Assert.Contains("turn 4, scored", end);
 		Assert.Contains("goalkeeper (GoalieThrow", end);
 		Assert.Contains("ApplicationMatchEndState", end);
@@ -138,8 +138,8 @@ public class JobTests
 		Play.Launch();
 		Play.ToLevel(1);
 		Play.Kickoff();
-		string end = Play.Run("drag Players/Striker Grid-1/B", "wait 2", "drag Players/Striker Grid-1/C", "wait 2",
-			"drag Players/Striker Grid-1/D", "wait 2", "drag Players/Striker Grid-1/E", "wait 6", "screen");
+		Play.Walk("Striker", "Grid-1/B", "Grid-1/C", "Grid-1/D", "Grid-1/E");
+		string end = Play.Run("wait 4", "screen");
 		Assert.Contains("Banner/Moves: \"Perfect! Right on target.\"", end);
 		Assert.Contains("sprite Star [star]", end);
 		Assert.Equal(4, LevelSaveData.Load("PACK1-1").turns);
@@ -152,8 +152,8 @@ public class JobTests
 		Play.LaunchWithRecords(("PACK1-2", 4));
 		Play.ToLevel(3);
 		Play.Run("wait 5");
-		string end = Play.Run("drag Players/Dribbler Grid-1/B", "wait 3", "drag Players/Dribbler Grid-1/C", "wait 3",
-			"drag Players/Dribbler Grid-1/D", "wait 3", "drag Players/Dribbler Grid-1/E", "wait 6", "screen");
+		Play.Walk("Dribbler", "Grid-1/B", "Grid-1/C", "Grid-1/D", "Grid-1/E");
+		string end = Play.Run("wait 4", "screen");
 		Assert.Contains("ApplicationMatchEndState", end);
 		Assert.DoesNotContain("button Button Home", end);
 		string champion = Play.Run("click MatchEndView/Button Play", "wait 4", "screen");

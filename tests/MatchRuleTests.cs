@@ -37,7 +37,7 @@ public class MatchRuleTests
 		Assert.Empty(session.GetInteractableNodes());
 		Assert.Equal("Striker", session.GetInteractablePlayers().Single(p => p != playmaker).name);
 		session.SelectPlayer(null);
-		Assert.Contains("Playmaker NORMAL on A", Play.Run("drag Players/Playmaker Grid-1/B", "wait 2", "screen"));
+		Assert.Contains("Playmaker NORMAL on A", Play.Walk("Playmaker", "Grid-1/B"));
 	}
 
 	[Fact]
@@ -65,8 +65,7 @@ public class MatchRuleTests
 	public void ACarrierMeetingAnOpponentOnItsNodeIsTackled()
 	{
 		Start(1);
-		string tackled = Play.Run("drag Players/Striker Grid-1/B", "wait 2", "drag Players/Striker Grid-1/C", "wait 2",
-			"drag Players/Striker Grid-1/F", "wait 1.5", "screen");
+		string tackled = Play.Walk("Striker", "Grid-1/B", "Grid-1/C", "Grid-1/F");
 		Assert.Contains("turn 3, tackled", tackled);
 		Assert.Contains("ApplicationMatchPlayState", Play.Run("wait 5", "screen"));
 		Assert.Contains("turn 0", Play.Screen());
@@ -76,18 +75,17 @@ public class MatchRuleTests
 	public void ATurretTacklesACarrierAnywhereOnItsGrid()
 	{
 		Start(1, 2);
-		Assert.Contains("turn 1, tackled", Play.Run("drag Players/Playmaker Grid-1/B", "wait 1.5", "screen"));
+		Assert.Contains("turn 1, tackled", Play.Walk("Playmaker", "Grid-1/B"));
 		Play.Run("wait 5", "drag Players/Playmaker Players/Striker", "wait 3");
 		Assert.Contains("Striker NORMAL on D (PASS), holds the ball", Play.Screen());
-		Assert.DoesNotContain("tackled", Play.Run("drag Players/Striker Grid-2/I", "wait 2", "screen"));
+		Assert.DoesNotContain("tackled", Play.Walk("Striker", "Grid-2/I"));
 	}
 
 	[Fact]
 	public void ADribblerThatMovesIsNotTackledByOneThatStands()
 	{
 		Start(3);
-		string through = Play.Run("drag Players/Dribbler Grid-1/B", "wait 3", "drag Players/Dribbler Grid-1/C", "wait 3",
-			"drag Players/Dribbler Grid-1/D", "wait 3", "screen");
+		string through = Play.Walk("Dribbler", "Grid-1/B", "Grid-1/C", "Grid-1/D");
 		Assert.Contains("Dribbler DRIBBLER on D (DEFAULT), holds the ball", through);
 		Assert.Contains("Guard STATIC on D", through);
 		Assert.DoesNotContain("tackled", through);
@@ -97,8 +95,8 @@ public class MatchRuleTests
 	public void AToggleNodeTurnsTheOpponents()
 	{
 		Start(3);
-		Assert.Contains("Defender NORMAL on C", Play.Run("drag Players/Dribbler Grid-1/B", "wait 3", "screen"));
-		Assert.Contains("Defender NORMAL on G", Play.Run("drag Players/Dribbler Grid-1/C", "wait 3", "screen"));
+		Assert.Contains("Defender NORMAL on C", Play.Walk("Dribbler", "Grid-1/B"));
+		Assert.Contains("Defender NORMAL on G", Play.Walk("Dribbler", "Grid-1/C"));
 	}
 
 	[Fact]

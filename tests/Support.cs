@@ -57,6 +57,13 @@ public static class Play
 			"click TeamRow-1/TeamButton-1", "wait 2", "click LevelRow-1/LevelButton-" + pLevel, "wait 3");
 	}
 
+	/// <summary>Drags a player to each node in turn, waiting out each turn, and returns the screen.</summary>
+	public static string Walk(string pPlayer, params string[] pNodes)
+	{
+		foreach (var node in pNodes) Run("drag Players/" + pPlayer + " " + node, "wait 3");
+		return Screen();
+	}
+
 	/// <summary>Past the tutorial popup into play.</summary>
 	public static void Kickoff()
 	{
