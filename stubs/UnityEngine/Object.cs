@@ -81,8 +81,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string pName)
 		{
 			name = pName;
@@ -163,7 +161,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
 
 		public Component GetComponentInChildren(Type pType, bool pIncludeInactive)
 		{
@@ -219,7 +216,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type pType) { return gameObject.GetComponent(pType); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>(bool pIncludeInactive = false) { return gameObject.GetComponentInChildren<T>(pIncludeInactive); }
 		public T[] GetComponentsInChildren<T>(bool pIncludeInactive = false) { return gameObject.GetComponentsInChildren<T>(pIncludeInactive); }
 		public void SendMessage(string pMethod) { gameObject.SendMessage(pMethod); }
