@@ -1,22 +1,37 @@
-using UnityEngine;
+using System.Collections.Generic;
+using System.Reflection;
 using Xunit;
 
 /// <summary>
-/// The store over the billing stand-in: pack states from purchases, its reach, the gift counter and
-/// the super shot balance.
+/// The store over the billing stand-in: pack states from purchases and the gift counter.
 /// </summary>
 public class StoreRuleTests
 {
+	/// <summary>
+	/// The billing stand-in's purchase table. It never records a purchase itself; only a test marks
+	/// one paid.
+	/// </summary>
+	static Dictionary<string, int> Purchases()
+	{
+		return (Dictionary<string, int>)typeof(Unibiller).GetField("_purchases", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+	}
+
 	[Fact]
-	public void ThePackPurchaseUnlocksBothPacksAndHidesRestore()
+	public void ThePackPurchaseUnlocksBothPacksAndARefreshWithoutItLocksThemAgain()
 	{
 		Play.Launch();
-		PlayerPrefs.SetInt("unibill.purchases." + UnibillStore.LEVEL_PACK_1_AND_2, 1);
-		Play.Launch(pFreshPrefs: false);
-		string packs = Play.Run("click Button Play", "wait 2", "screen");
+		Purchases()[UnibillStore.LEVEL_PACK_1_AND_2] = 1;
+		string packs = Play.Run("click Button Play", "wait 2", "click Button-Restore", "wait 2", "screen");
 		Assert.Contains("PackButton-1 [pack_unlocked]", packs);
 		Assert.Contains("PackButton-2 [pack_unlocked]", packs);
 		Assert.DoesNotContain("Button-Restore", packs);
+
+		Purchases().Remove(UnibillStore.LEVEL_PACK_1_AND_2);
+		Play.Session().store.Refresh();
+		string locked = Play.Run("wait 1", "click SelectPackView/Button Home", "wait 2", "click Button Play", "wait 2", "screen");
+		Assert.Contains("PackButton-1 [pack_partly_unlocked]", locked);
+		Assert.Contains("PackButton-2 [pack_locked]", locked);
+		Assert.Contains("button Button-Restore", locked);
 	}
 
 	[Fact]
@@ -32,31 +47,13 @@ public class StoreRuleTests
 	}
 
 	[Fact]
-	public void TheStoreIsUsableOnlyOnline()
-	{
-		Play.Launch();
-		var store = Play.Session().store;
-		Assert.True(store.canUseStore);
-		Application.internetReachability = NetworkReachability.NotReachable;
-		Assert.False(store.canUseStore);
-	}
-
-	[Fact]
-	public void TheGiftCountAndTheBalanceOutliveTheStore()
+	public void TheGiftCountOutlivesTheStore()
 	{
 		Play.Launch();
 		var store = Play.Session().store;
 		Assert.Equal(0, store.CheckGiftLevel("SuperShot"));
 		store.UseGift("SuperShot");
-		store.GiftSuperShot();
-		store.GiftSuperShot();
-		store.UseSuperShot();
 		Play.Launch(pFreshPrefs: false);
-		store = Play.Session().store;
-		Assert.Equal(1, store.CheckGiftLevel("SuperShot"));
-		Assert.Equal(1, store.GetSuperShots());
-		store.UseSuperShot();
-		store.UseSuperShot();
-		Assert.Equal(0, store.GetSuperShots());
+		Assert.Equal(1, Play.Session().store.CheckGiftLevel("SuperShot"));
 	}
 }

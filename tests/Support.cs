@@ -29,10 +29,19 @@ public static class Play
 		return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 	}
 
-	/// <summary>Runs host commands; a script's exception fails the test.</summary>
+	/// <summary>
+	/// Runs host commands; a command the host answers with a miss, or a script's exception, fails
+	/// the test.
+	/// </summary>
 	public static string Run(params string[] pLines)
 	{
-		string output = string.Concat(pLines.Select(Host.Run));
+		string output = string.Empty;
+		foreach (string line in pLines)
+		{
+			string result = Host.Run(line);
+			Assert.True(line == "screen" || result.Length == 0, line + ": " + result);
+			output += result;
+		}
 		Assert.True(Engine.errors.Count == 0, Engine.errors.Count > 0 ? Engine.errors[0].ToString() : "");
 		return output;
 	}

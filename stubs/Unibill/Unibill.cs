@@ -1,11 +1,13 @@
 /*
  * Stand-in for Unibill, the billing library. It answers unpaid: initialising succeeds, a purchase never
  * completes and is reported failed, and a restore succeeds and restores nothing. No store can be
- * reached for the catalogue, so an item is known by its id alone and has no price. Purchase counts and
- * currency balances are kept in PlayerPrefs, as the billing service would keep them, so they survive
- * restarts.
+ * reached for the catalogue, so an item is known by its id alone and has no price. Purchase counts are
+ * kept in memory only and start empty at each initialisation: no file or setting can mark a purchase
+ * paid. Currency balances are kept in PlayerPrefs, as the billing service would keep them, so they
+ * survive restarts.
  */
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 
@@ -25,7 +27,6 @@ public class PurchasableItem
 
 public static class Unibiller
 {
-	const string PURCHASES = "unibill.purchases.";
 	const string BALANCE = "unibill.currency.";
 
 	public static event Action<UnibillState> onBillerReady;
@@ -34,10 +35,13 @@ public static class Unibiller
 	public static event Action<PurchasableItem> onPurchaseCancelled;
 	public static event Action<bool> onTransactionsRestored;
 
+	static readonly Dictionary<string, int> _purchases = new Dictionary<string, int>();
+
 	public static bool isInitialised { get; private set; }
 
 	public static void Initialise()
 	{
+		_purchases.Clear();
 		isInitialised = true;
 		if (onBillerReady != null) onBillerReady(UnibillState.SUCCESS);
 	}
@@ -55,7 +59,11 @@ public static class Unibiller
 		if (onTransactionsRestored != null) onTransactionsRestored(true);
 	}
 
-	public static int GetPurchaseCount(string pId) { return PlayerPrefs.GetInt(PURCHASES + pId, 0); }
+	public static int GetPurchaseCount(string pId)
+	{
+		int count;
+		return _purchases.TryGetValue(pId, out count) ? count : 0;
+	}
 
 	public static decimal GetCurrencyBalance(string pCurrency)
 	{
