@@ -22,8 +22,7 @@ public static class MusicHandler
 
 	public static void StartMusic(MusicState pState)
 	{
-		Play(pState, 0f);
-		_source.volume = 1f;
+		Play(pState, 0f, 1f, 0f);
 	}
 
 	public static void FadeToState(MusicState pState, float pFadeTime, float pVolume)
@@ -38,7 +37,7 @@ public static class MusicHandler
 	{
 		if (_source == null || state != pState)
 		{
-			Play(pState, pDelay);
+			Play(pState, pDelay, 0f, pFadeTime);
 		}
 		_source.gameObject.GetOrAddComponent<AudioFade>().FadeTo(pVolume, pFadeTime);
 	}
@@ -51,11 +50,20 @@ public static class MusicHandler
 		}
 	}
 
-	private static void Play(MusicState pState, float pDelay)
+	/// <summary>
+	/// Starts the state's loop at the given share of its setting's volume; the loop before it fades
+	/// out over the fade time and stops.
+	/// </summary>
+	private static void Play(MusicState pState, float pDelay, float pVolume, float pFadeTime)
 	{
+		AudioSource previous = _source;
 		state = pState;
 		AudioSetting setting = PRDatabase.GetAttribute<AudioSetting>("Music " + pState);
-		_source = setting.Play(pDelay, 0f);
+		_source = setting.Play(pDelay, pVolume);
 		_source.loop = true;
+		if (previous != null && previous != _source)
+		{
+			previous.gameObject.GetOrAddComponent<AudioFade>().FadeTo(0f, pFadeTime, previous.Stop);
+		}
 	}
 }

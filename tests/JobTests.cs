@@ -49,6 +49,8 @@ public class JobTests
 		Assert.Contains("PackButton-1/SubTitle: \"1/3\"", packs);
 		Assert.Contains("PackButton-2 [pack_locked]", packs);
 		Assert.Contains("button Button-Restore", packs);
+		var music = UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying && a.name.StartsWith("Audio Music"));
+		Assert.Equal(new[] { "Audio Music Ambient" }, music.Select(a => a.name));
 		Assert.Contains("ApplicationHomeState", Play.Run("click SelectPackView/Button Home", "wait 2", "screen"));
 	}
 

@@ -309,6 +309,7 @@ namespace UnityEngine
 
 		public void Play() { _startAt = Time.time; }
 		public void PlayDelayed(float pDelay) { _startAt = Time.time + pDelay; }
+		public void Stop() { _startAt = -1f; }
 	}
 
 	public static class Gizmos
