@@ -23,7 +23,6 @@ public class Ball : MonoBehaviour, IStepAgent
 	public bool isTackled { get; private set; }
 
 	private PlayerBase _reciever;
-	private Goalkeeper _goalkeeper;
 	private bool _inFlight;
 	private ChainReaction _motion = new ChainReaction();
 
@@ -88,8 +87,6 @@ public class Ball : MonoBehaviour, IStepAgent
 	{
 		action = State.SHOOT;
 		ShootTarget = pTarget;
-		_goalkeeper = pGoalkeeper;
-		_goalkeeper.ballReference = this;
 	}
 
 	/// <summary>
@@ -147,7 +144,6 @@ public class Ball : MonoBehaviour, IStepAgent
 	public void Tackled()
 	{
 		isTackled = true;
-		GameAudio.Tackle();
 		_motion.Clear();
 		_motion.Add(Flight(transform.position + Vector3.right * GameSettings.ballOffset * 2f, GameSettings.playerMoveTime));
 	}

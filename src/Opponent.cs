@@ -131,7 +131,7 @@ public class Opponent : PlayerBase, IStepAgent
 	}
 
 	/// <summary>
-	/// A turret dashes onto the holder's node; isMoving stays set until it arrives.
+	/// A turret dashes to the holder's position; isMoving stays set until it arrives.
 	/// </summary>
 	public bool TryTackle()
 	{
@@ -142,7 +142,6 @@ public class Opponent : PlayerBase, IStepAgent
 		isMoving = true;
 		LookAt(target.position);
 		_appearance.TriggerEvent(AvatarEvents.MOVE_TACKLE);
-		GameAudio.Tackle();
 
 		_motion.Clear();
 		_motion.Add(new ChainReactionLerpEvent<Vector3>(transform.position, target.position, GameSettings.playerMoveTime, Vector3.Lerp, (pValue) => {
