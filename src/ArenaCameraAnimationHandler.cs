@@ -7,45 +7,69 @@ using UnityEngine;
 public class ArenaCameraAnimationHandler
 {
 	private Animation _animation;
-	private Camera _camera;
 
-	private AnimationClip _toEnd;
+	private bool _toEnd;
+	private float _length;
 	private Vector3 _fromPosition;
-	private Vector3 _fromRotation;
+	private Quaternion _fromRotation;
+	private Vector3 _toPosition;
+	private Quaternion _toRotation;
 	private float _time;
 
 	public ArenaCameraAnimationHandler(Animation pAnimation, Camera pCamera)
 	{
 		_animation = pAnimation;
-		_camera = pCamera;
 	}
 
 	public bool isPlaying
 	{
-		get { return _animation.isPlaying || _toEnd != null; }
+		get { return _animation.isPlaying || _toEnd; }
 	}
 
 	public void Play(string pClip)
 	{
-		_toEnd = null;
+		_toEnd = false;
 		_animation.Play(pClip);
 	}
 
+	/// <summary>
+	/// Reads the clip's last pose by sampling it, then puts the camera back where it was to move
+	/// from there.
+	/// </summary>
 	public void AnimateToClipEnd(string pClip)
 	{
 		_animation.Stop();
-		_toEnd = _animation.GetClip(pClip);
-		_fromPosition = _animation.transform.position;
-		_fromRotation = _animation.transform.eulerAngles;
+		Transform target = _animation.transform;
+		_fromPosition = target.position;
+		_fromRotation = target.rotation;
+		_length = SampleEnd(pClip);
+		_toPosition = target.position;
+		_toRotation = target.rotation;
+		target.position = _fromPosition;
+		target.rotation = _fromRotation;
 		_time = 0;
+		_toEnd = true;
 	}
 
 	public void ImmidiateTransition(string pClip)
 	{
-		_toEnd = null;
+		_toEnd = false;
 		_animation.Stop();
-		AnimationClip clip = _animation.GetClip(pClip);
-		_animation.Sample(pClip, clip.length);
+		SampleEnd(pClip);
+	}
+
+	/// <summary>
+	/// Puts the camera in the clip's last pose and returns the clip's length.
+	/// </summary>
+	private float SampleEnd(string pClip)
+	{
+		AnimationState state = _animation[pClip];
+		state.enabled = true;
+		state.weight = 1f;
+		state.time = state.length;
+		_animation.Sample();
+		state.enabled = false;
+		return state.length;
 	}
 
 	/// <summary>
@@ -53,17 +77,17 @@ public class ArenaCameraAnimationHandler
 	/// </summary>
 	public void Update()
 	{
-		if (_toEnd == null)
+		if (!_toEnd)
 			return;
 
 		_time += Time.deltaTime;
-		float t = _toEnd.length <= 0 ? 1f : Mathf.Clamp01(_time / _toEnd.length);
+		float t = _length <= 0 ? 1f : Mathf.Clamp01(_time / _length);
 		Transform target = _animation.transform;
-		target.position = Vector3.Lerp(_fromPosition, _toEnd.position, t);
-		target.eulerAngles = Vector3.Lerp(_fromRotation, _toEnd.rotation, t);
+		target.position = Vector3.Lerp(_fromPosition, _toPosition, t);
+		target.rotation = Quaternion.Lerp(_fromRotation, _toRotation, t);
 		if (t >= 1f)
 		{
-			_toEnd = null;
+			_toEnd = false;
 		}
 	}
 }

@@ -231,47 +231,93 @@ namespace UnityEngine
 	{
 		public string name;
 		public float length;
-		/// <summary>The pose the clip starts in and the one it ends in; between them it moves evenly.</summary>
+		/// <summary>
+		/// The pose the clip starts in and the one it ends in; between them it moves evenly.
+		/// </summary>
 		public Vector3 fromPosition;
 		public Vector3 fromRotation;
-		public Vector3 position;
-		public Vector3 rotation;
+		public Vector3 toPosition;
+		public Vector3 toRotation;
+	}
+
+	/// <summary>
+	/// A clip's playback on an Animation: its time, whether it is enabled and its weight.
+	/// </summary>
+	public class AnimationState
+	{
+		public AnimationClip clip;
+		public float time;
+		public bool enabled;
+		public float weight;
+
+		public float length { get { return clip.length; } }
 	}
 
 	public class Animation : MonoBehaviour
 	{
 		public List<AnimationClip> clips = new List<AnimationClip>();
-		AnimationClip _current;
-		float _time;
+		readonly Dictionary<string, AnimationState> _states = new Dictionary<string, AnimationState>();
 
-		public bool isPlaying { get { return _current != null; } }
-		public AnimationClip GetClip(string pName) { return clips.FirstOrDefault(c => c.name == pName); }
+		public bool isPlaying { get { return _states.Values.Any(s => s.enabled); } }
+
+		/// <summary>
+		/// The state of the named clip; null when the Animation has no such clip.
+		/// </summary>
+		public AnimationState this[string pName]
+		{
+			get
+			{
+				AnimationState state;
+				if (!_states.TryGetValue(pName, out state))
+				{
+					var clip = clips.FirstOrDefault(c => c.name == pName);
+					if (clip == null) return null;
+					_states[pName] = state = new AnimationState { clip = clip };
+				}
+				return state;
+			}
+		}
 
 		public bool Play(string pName)
 		{
-			_current = GetClip(pName);
-			if (_current == null) return false;
-			_time = 0;
-			Pose(_current, 0f);
+			var state = this[pName];
+			if (state == null) return false;
+			Stop();
+			state.enabled = true;
+			state.weight = 1f;
+			Sample();
 			return true;
 		}
 
-		public void Stop() { _current = null; }
-
-		/// <summary>Puts the object in the clip's pose at the given time, without playing it.</summary>
-		public void Sample(string pName, float pTime)
+		/// <summary>
+		/// Stops every clip and rewinds it.
+		/// </summary>
+		public void Stop()
 		{
-			var clip = GetClip(pName);
-			if (clip == null) return;
-			Pose(clip, clip.length <= 0 ? 1f : pTime / clip.length);
+			foreach (var state in _states.Values)
+			{
+				state.enabled = false;
+				state.time = 0f;
+			}
+		}
+
+		/// <summary>
+		/// Puts the object in the pose of each enabled clip with a weight at its time, without playing it.
+		/// </summary>
+		public void Sample()
+		{
+			foreach (var state in _states.Values)
+			{
+				if (state.enabled && state.weight > 0f) Pose(state.clip, state.length <= 0 ? 1f : state.time / state.length);
+			}
 		}
 
 		void Pose(AnimationClip pClip, float pT)
 		{
 			pT = Mathf.Clamp01(pT);
-			transform.position = Vector3.Lerp(pClip.fromPosition, pClip.position, pT);
+			transform.position = Vector3.Lerp(pClip.fromPosition, pClip.toPosition, pT);
 			var a = pClip.fromRotation;
-			var b = pClip.rotation;
+			var b = pClip.toRotation;
 			transform.eulerAngles = new Vector3(LerpAngle(a.x, b.x, pT), LerpAngle(a.y, b.y, pT), LerpAngle(a.z, b.z, pT));
 		}
 
@@ -283,10 +329,16 @@ namespace UnityEngine
 
 		void Update()
 		{
-			if (_current == null) return;
-			_time += Time.deltaTime;
-			Pose(_current, _current.length <= 0 ? 1f : _time / _current.length);
-			if (_time >= _current.length) _current = null;
+			if (!isPlaying) return;
+			foreach (var state in _states.Values)
+			{
+				if (state.enabled) state.time += Time.deltaTime;
+			}
+			Sample();
+			foreach (var state in _states.Values)
+			{
+				if (state.time >= state.length) state.enabled = false;
+			}
 		}
 	}
 

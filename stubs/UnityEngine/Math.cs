@@ -68,6 +68,19 @@ namespace UnityEngine
 
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
+		/// <summary>
+		/// From a to b by t, the shorter way round, normalised.
+		/// </summary>
+		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
+		{
+			t = Mathf.Clamp01(t);
+			float sign = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w < 0f ? -1f : 1f;
+			var q = new Quaternion(a.x + (sign * b.x - a.x) * t, a.y + (sign * b.y - a.y) * t,
+				a.z + (sign * b.z - a.z) * t, a.w + (sign * b.w - a.w) * t);
+			float length = Mathf.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+			return new Quaternion(q.x / length, q.y / length, q.z / length, q.w / length);
+		}
+
 		public static Quaternion AngleAxis(float pAngle, Vector3 pAxis)
 		{
 			float half = pAngle * Mathf.Deg2Rad * 0.5f;
