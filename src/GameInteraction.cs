@@ -18,7 +18,6 @@ public class GameInteraction
 	public Vector3 currentPosition { get; private set; }
 	/// <summary>The pointer's position while a player is dragged from; it stays put otherwise.</summary>
 	public Vector3 lockedPosition { get; private set; }
-	public Vector3 ghostPosition { get; private set; }
 
 	private GameObject _indicator;
 	private LineRenderer _line;
@@ -97,9 +96,8 @@ public class GameInteraction
 	/// </summary>
 	public void GhostUpdate(Vector3 pScreenPosition)
 	{
-		ghostPosition = ToPitch(pScreenPosition);
 		_ghost.SetActive(true);
-		_ghost.transform.position = ghostPosition;
+		_ghost.transform.position = ToPitch(pScreenPosition);
 	}
 
 	public void Destroy()

@@ -3,8 +3,7 @@ using UnityEngine;
 using RenvaTra.ProgrammableResource;
 
 /// <summary>
-/// A spot on a grid that players and opponents stand on. Its look comes from the NodeGraphicsPool
-/// while it is shown.
+/// A spot on a grid that players and opponents stand on. Its look comes from the NodeGraphicsPool.
 /// </summary>
 public class GridNode : Interactable
 {

@@ -25,10 +25,6 @@ public abstract class Interactable : PVMonobehaviour, IInteractable
 
 	protected override void OnValidation(OperationResultHandler pResultHandler)
 	{
-		if(width <= 0 || height <= 0)
-		{
-			pResultHandler.AddError("an interactable needs an area");
-		}
 	}
 
 	public abstract void Focus(bool pValue);

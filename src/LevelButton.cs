@@ -6,11 +6,8 @@ using Hello.Validation;
 /// </summary>
 public class LevelButton : SimpleButton
 {
-	public LevelSettings.State state { get; private set; }
-
 	public void SetState(LevelSettings.State pState)
 	{
-		state = pState;
 		isEnabled = pState != LevelSettings.State.LOCKED;
 		GetComponent<tk2dSprite>().SetSprite("level_" + pState.ToString().ToLower());
 	}

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using RenvaTra.InCommon;
 using RenvaTra.ChainReaction;
 
 /// <summary>
@@ -41,7 +40,6 @@ public abstract class PlayerBase : Interactable
 	public GridWalk gridWalk { get; protected set; }
 	public bool isMoving { get; set; }
 	public bool didMoveThisTurn { get; set; }
-	public bool isActive { get; private set; }
 	public bool isFocused { get; private set; }
 	public bool isLocked { get; private set; }
 
@@ -56,15 +54,6 @@ public abstract class PlayerBase : Interactable
 
 	/// <summary>Static characters never leave their node.</summary>
 	public virtual bool canMove { get { return playerType != PlayerType.STATIC; } }
-
-	protected override void OnValidation(OperationResultHandler pResultHandler)
-	{
-		base.OnValidation(pResultHandler);
-		if(startNode == null)
-		{
-			pResultHandler.AddError("no start node");
-		}
-	}
 
 	public abstract void Prepare();
 	public abstract void Dispose();
@@ -115,13 +104,11 @@ public abstract class PlayerBase : Interactable
 	/// </summary>
 	public void Activate()
 	{
-		isActive = true;
 		if(collider != null) collider.enabled = true;
 	}
 
 	public void Deactivate()
 	{
-		isActive = false;
 		if(collider != null) collider.enabled = false;
 	}
 

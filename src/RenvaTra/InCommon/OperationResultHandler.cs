@@ -9,8 +9,6 @@ namespace RenvaTra.InCommon
 	{
 		public List<string> errors = new List<string>();
 
-		public bool hasErrors { get { return errors.Count > 0; } }
-
 		public void AddError(string pMessage)
 		{
 			errors.Add(pMessage);

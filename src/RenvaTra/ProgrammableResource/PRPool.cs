@@ -11,7 +11,7 @@ namespace RenvaTra.ProgrammableResource
 	public abstract class PRScriptableObject : ScriptableObject
 	{
 		/// <summary>
-		/// Called when the asset is generated; resets derived values.
+		/// Called when the asset is generated; an asset with derived values overrides it to set them.
 		/// </summary>
 		public virtual void OnGenerate(OperationResultHandler pHandler)
 		{
