@@ -5,7 +5,7 @@
  *   wait SECONDS   run frames at a fixed step
  *   click PATH     click a UI button by object path (a full path or its end)
  *   key NAME       press and release a key (a KeyCode name)
- *   drag FROM TO   press on one object, move to another and release there
+ *   drag FROM TO   press on one object, move to another and release there (to itself: a tap)
  *   screen         print what a person would see
  *   offline, online   the device's reachability
  *   quit
@@ -85,7 +85,7 @@ public static class Host
 	static string Click(string pPath)
 	{
 		var target = Find(pPath, o => o.GetComponent<tk2dUIItem>() != null && o.GetComponent<tk2dUIItem>().canBeClicked);
-		if (target == null) return "no button at " + pPath + "\n";
+		if (target == null || target.GetComponent<tk2dUIItem>() == null) return "no button at " + pPath + "\n";
 		if (!target.GetComponent<tk2dUIItem>().SimulateClick()) return "cannot click " + pPath + " (hidden or not taking input)\n";
 		Wait(STEP);
 		return string.Empty;
