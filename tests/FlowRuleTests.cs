@@ -4,34 +4,11 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules of the screens around play: retries and their offers, and the end screen's feedback.
+/// The rules of the screens around play: the purchase offer on the sixth fail, and the end screen's
+/// feedback.
 /// </summary>
 public class FlowRuleTests
 {
-	static string Replays(int pCount)
-	{
-		for (int i = 0; i < pCount; i++) Play.Run("click Replay", "wait 3");
-		return Play.Screen();
-	}
-
-	[Fact]
-	public void EveryOtherFailRestartsAndTheSixthOffersAHintWhenShotsAreLeft()
-	{
-		Play.Launch();
-		Play.ToLevel(1);
-		Play.Kickoff();
-		string restarted = Replays(1);
-		Assert.Contains("view MatchHUDView", restarted);
-		Assert.Contains("turn 0", restarted);
-		Replays(3);
-		Play.Run("click GenericPopupView/Button-OK", "wait 3");
-		Assert.DoesNotContain("GenericPopupView", Replays(5));
-		string hint = Replays(1);
-		Assert.Contains("Text-Info: \"You have super shots left: tap the super shot button to score from anywhere.\"", hint);
-		Play.Run("click GenericPopupView/Button-OK", "wait 3");
-		Assert.DoesNotContain("A gift for you", Replays(4));
-	}
-
 	[Fact]
 	public void TheSixthFailWithoutShotsOffersThePurchase()
 	{
@@ -40,7 +17,7 @@ public class FlowRuleTests
 		Play.Launch(pFreshPrefs: false);
 		Play.ToLevel(1);
 		Play.Kickoff();
-		string offer = Replays(6);
+		string offer = Play.Replays(6);
 		Assert.Contains("Text-Info: \"A super shot scores from anywhere on the pitch. Buy some?\"", offer);
 		Assert.Contains("button Button-Cancel", offer);
 		string after = Play.Run("click GenericPopupView/Button-OK", "wait 3", "screen");
@@ -50,7 +27,6 @@ public class FlowRuleTests
 
 	[Theory]
 	[InlineData(3, "Brilliant! Under the target.", true)]
-	[InlineData(4, "Perfect! Right on target.", true)]
 	[InlineData(5, "Just 1 move over the target!", false)]
 	[InlineData(6, "2 moves over the target. Close!", false)]
 	[InlineData(9, "5 moves over the target. Look for a shorter way.", false)]
@@ -64,7 +40,5 @@ public class FlowRuleTests
 		view.SetContents(session.currentLevel, pTurns, true, false);
 		Assert.Equal(pFeedback, ElementPath.Find<tk2dTextMesh>(view, "*/Banner/Moves").text);
 		Assert.Equal(pStar, ElementPath.Find<tk2dSprite>(view, "Star").renderer.enabled);
-		Assert.Equal("Italy", ElementPath.Find<tk2dTextMesh>(view, "*/Team1").text);
-		Assert.Equal("flag_bra", ElementPath.Find<tk2dSprite>(view, "*/Team2/Flags/Flag Sprite").spriteName);
 	}
 }

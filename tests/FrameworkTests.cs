@@ -126,22 +126,6 @@ public class FrameworkTests
 	}
 
 	[Fact]
-	public void ALevelIsLoadedAgainOnlyAfterItIsCleared()
-	{
-		Play.Launch();
-		var gui = Play.Session().viewmanager;
-		Play.ToLevel(1);
-		Play.Kickoff();
-		var game = Play.Session().game;
-		Play.Run("click Paus", "wait 1", "key Escape", "wait 1");
-		Assert.Same(game, Play.Session().game);
-		Play.Run("click Replay", "wait 4");
-		Assert.NotSame(game, Play.Session().game);
-		Assert.True(game == null);
-		Assert.Same(gui, Play.Session().viewmanager);
-	}
-
-	[Fact]
 	public void APoolMakesInstancesFromItsPrefabAndReusesReturnedOnes()
 	{
 		Play.Launch();

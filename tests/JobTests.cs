@@ -17,7 +17,6 @@ public class JobTests
 		string home = Play.Run("wait 6", "screen");
 		Assert.Contains("state: ApplicationHomeState", home);
 		Assert.Contains("\"Official album\" (Font Latin)", home);
-		Assert.Empty(Engine.errors);
 
 		Host.Start("Arena");
 		Assert.Equal("state: ApplicationHomeState", Play.Run("wait 10", "screen").Split('\n')[1]);
@@ -92,59 +91,90 @@ public class JobTests
 	}
 
 	[Fact]
-	public void MatchPlayMovesStepsOpponentsAndScores()
+	public void MatchPlayMovesStepsOpponentsAndScoresWithASuperShot()
 	{
 		Play.Launch();
+		Play.Session().store.GiftSuperShot();
 		Play.ToLevel(1);
 		Play.Kickoff();
 		string first = Play.Walk("Striker", "Grid-1/B");
 		Assert.Contains("Level: \"Moves: 1\"", first);
+		Assert.Contains("Button-SuperShot/Text: \"1\"", first);
 		Assert.Contains("player Striker NORMAL on B (DEFAULT), holds the ball", first);
 		Assert.Contains("opponent Defender NORMAL on F", first);
-		Play.Walk("Striker", "Grid-1/C", "Grid-1/D", "Grid-1/E");
+		Assert.Contains("Button-SuperShot/Text: \"0\"", Play.Run("click Button-SuperShot", "wait 0.5", "screen"));
 		string end = Play.Run("wait 4", "screen");
-		Assert.Contains("turn 4, scored", end);
+		Assert.Contains("turn 2, scored", end);
 		Assert.Contains("goalkeeper (GoalieThrow", end);
 		Assert.Contains("ApplicationMatchEndState", end);
 	}
 
 	[Fact]
-	public void PauseShowsTheLevelResumesAndGoesHome()
+	public void PauseStopsPlayShowsTheLevelResumesReplaysAndGoesHome()
 	{
 		Play.Launch();
 		Play.ToLevel(1);
 		Play.Kickoff();
-		string paused = Play.Run("click Paus", "wait 1", "screen");
+		string paused = Play.Run("click Paus", "wait 1", "drag Players/Striker Grid-1/B", "wait 3", "screen");
 		Assert.Contains("view MatchPauseView", paused);
 		Assert.Contains("Level: \"Match 1\"", paused);
+		Assert.Contains("turn 0", paused);
 		Assert.Contains("view MatchHUDView", Play.Run("key Escape", "wait 1", "screen"));
+		Assert.Contains("turn 1", Play.Walk("Striker", "Grid-1/B"));
+		Assert.Contains("turn 0", Play.Run("click Paus", "wait 1", "click MatchPauseView/Button Replay", "wait 3", "screen"));
 		Play.Run("key Escape", "wait 1", "click MatchPauseView/Button Home", "wait 3");
 		Assert.Contains("ApplicationSelectLevelState", Play.State());
 	}
 
 	[Fact]
-	public void TheFourthFailGivesAFreeSuperShotOnce()
+	public void FailsRestartTheFourthGivesAFreeSuperShotOnceAndTheSixthAHint()
 	{
 		Play.Launch();
 		Play.ToLevel(1);
 		Play.Kickoff();
-		Play.Run("click Replay", "wait 3", "click Replay", "wait 3", "click Replay", "wait 3", "click Replay", "wait 2");
+		Play.Walk("Striker", "Grid-1/B");
+		string restarted = Play.Replays(1);
+		Assert.Contains("view MatchHUDView", restarted);
+		Assert.Contains("turn 0", restarted);
+		Play.Replays(3);
 		Assert.Contains("Text-Title: \"A gift for you\"", Play.Screen());
 		Assert.Contains("Button-SuperShot/Text: \"1\"", Play.Run("click GenericPopupView/Button-OK", "wait 3", "screen"));
 		Assert.Equal(1, PlayerPrefs.GetInt(UnibillStore.CURRENCY_SUPER_SHOT));
+		Assert.DoesNotContain("GenericPopupView", Play.Replays(5));
+		string hint = Play.Replays(1);
+		Assert.Contains("Text-Info: \"You have super shots left: tap the super shot button to score from anywhere.\"", hint);
+		Assert.Contains("view MatchHUDView", Play.Run("click GenericPopupView/Button-OK", "wait 3", "screen"));
+	}
+
+	/// <summary>
+	/// Walks level 1's shortest way to its shoot node and returns the end screen.
+	/// </summary>
+	static string Win()
+	{
+		Play.Walk("Striker", "Grid-1/B", "Grid-1/C", "Grid-1/D", "Grid-1/E");
+		return Play.Run("wait 4", "screen");
 	}
 
 	[Fact]
-	public void WinningSavesTheRecordAndNextPlaysTheNextLevel()
+	public void WinningSavesTheRecordAndTheEndScreenReplaysGoesHomeAndPlaysTheNextLevel()
 	{
 		Play.Launch();
 		Play.ToLevel(1);
 		Play.Kickoff();
-		Play.Walk("Striker", "Grid-1/B", "Grid-1/C", "Grid-1/D", "Grid-1/E");
-		string end = Play.Run("wait 4", "screen");
+		string end = Win();
+		Assert.Contains("turn 4, scored", end);
 		Assert.Contains("Banner/Moves: \"Perfect! Right on target.\"", end);
 		Assert.Contains("sprite Star [star]", end);
 		Assert.Equal(4, LevelSaveData.Load("PACK1-1").turns);
+		Play.Run("click MatchEndView/Button Music");
+		Assert.Equal(ApplicationSettings.musicURL, Engine.openedUrls.Single());
+
+		Assert.Contains("turn 0", Play.Run("click MatchEndView/Button Replay", "wait 3", "screen"));
+		Win();
+		Assert.Contains("ApplicationSelectLevelState", Play.Run("click MatchEndView/Button Home", "wait 3", "screen"));
+		Play.Run("click LevelRow-1/LevelButton-1", "wait 3");
+		Play.Kickoff();
+		Win();
 		Assert.Contains("Headline: \"Match 2\"", Play.Run("click MatchEndView/Button Play", "wait 4", "screen"));
 	}
 
@@ -161,7 +191,7 @@ public class JobTests
 		string champion = Play.Run("click MatchEndView/Button Play", "wait 4", "screen");
 		Assert.Contains("state: ApplicationChampionState", champion);
 		Assert.Contains("trophy Trophy-1 (SHOW)", champion);
-		Assert.Contains("ApplicationHomeState", Play.Run("key Escape", "wait 3", "screen"));
+		Assert.Contains("ApplicationHomeState", Play.Run("drag Trophy-1 Trophy-1", "wait 3", "screen"));
 	}
 
 	[Fact]

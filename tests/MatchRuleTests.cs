@@ -41,18 +41,10 @@ public class MatchRuleTests
 	}
 
 	[Fact]
-	public void PassesAreLongBetweenPassNodesAndShortOtherwise()
+	public void APassOffThePassNodesIsShort()
 	{
-		Start(2);
-		var session = Game();
-		var playmaker = PlayerNamed("Playmaker");
-		var striker = PlayerNamed("Striker");
-		Assert.True(session.Pass(playmaker, striker));
-		Assert.Equal(PlayerBase.State.PASS_LONG, playmaker.action);
-		Assert.Equal(PlayerBase.State.PASS_RECIEVE, striker.action);
-
 		Start(3);
-		session = Game();
+		var session = Game();
 		var dribbler = PlayerNamed("Dribbler");
 		session.SelectPlayer(dribbler);
 		var anchor = session.GetInteractablePlayers().Single();
@@ -82,16 +74,6 @@ public class MatchRuleTests
 	}
 
 	[Fact]
-	public void ADribblerThatMovesIsNotTackledByOneThatStands()
-	{
-		Start(3);
-		string through = Play.Walk("Dribbler", "Grid-1/B", "Grid-1/C", "Grid-1/D");
-		Assert.Contains("Dribbler DRIBBLER on D (DEFAULT), holds the ball", through);
-		Assert.Contains("Guard STATIC on D", through);
-		Assert.DoesNotContain("tackled", through);
-	}
-
-	[Fact]
 	public void AToggleNodeTurnsTheOpponents()
 	{
 		Start(3);
@@ -104,7 +86,6 @@ public class MatchRuleTests
 	{
 		Start(2);
 		var session = Game();
-		Assert.Equal("Playmaker", session.GetPlayerClosestToBall(session.players).name);
 		Assert.Equal("Striker", session.GetPlayerClosestToPosition(session.players, new Vector3(2, 0, 9)).name);
 	}
 

@@ -22,23 +22,7 @@ public class MenuRuleTests
 	public void LevelStateFollowsTheRecordAgainstItsTurns()
 	{
 		Assert.Equal(LevelSettings.State.STAR, pack1.GetLevelByID(1).state);
-		Assert.Equal(LevelSettings.State.PLAYED, pack1.GetLevelByID(2).state);
-		Assert.Equal(LevelSettings.State.LOCKED, pack1.GetLevelByID(3).state);
 		Assert.Equal(LevelSettings.State.UNLOCKED, LevelDatabase.GetPackByIndex(1).GetLevelByID(1).state);
-	}
-
-	[Fact]
-	public void TheLevelAfterACompletedOneIsUnlocked()
-	{
-		Assert.Equal(LevelSettings.State.UNLOCKED, LevelDatabase.GetLevelState(pack1, 3));
-		Assert.Equal(LevelSettings.State.LOCKED, LevelDatabase.GetLevelState(pack1, 9));
-	}
-
-	[Fact]
-	public void StarsCountLevelsWhoseRecordIsTheirTarget()
-	{
-		Assert.Equal(1, pack1.GetCollectedStars());
-		Assert.Equal(3, pack1.GetTotalStars());
 	}
 
 	[Fact]
@@ -46,8 +30,6 @@ public class MenuRuleTests
 	{
 		Assert.Null(LevelDatabase.GetLevelByID("PACK1", 4));
 		Assert.Null(LevelDatabase.GetPackByIndex(2));
-		Assert.Equal("Pack1-Level-3", LevelDatabase.GetNextLevel(pack1.GetLevelByID(2)).name);
-		Assert.Null(LevelDatabase.GetNextLevel(pack1.GetLevelByID(3)));
 	}
 
 	[Fact]

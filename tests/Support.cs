@@ -73,6 +73,13 @@ public static class Play
 		return Screen();
 	}
 
+	/// <summary>Fails the match by the HUD's replay button, pCount times, and returns the screen.</summary>
+	public static string Replays(int pCount)
+	{
+		for (int i = 0; i < pCount; i++) Run("click Replay", "wait 3");
+		return Screen();
+	}
+
 	/// <summary>Past the tutorial popup into play.</summary>
 	public static void Kickoff()
 	{
