@@ -20,7 +20,6 @@ public enum UnibillState
 
 public class PurchasableItem
 {
-	public string Id { get; set; }
 	public string name { get; set; }
 	public string localizedPriceString { get; set; }
 }
@@ -87,6 +86,6 @@ public static class Unibiller
 	/// <summary>Known once the biller is initialised; without a store the price is unknown.</summary>
 	public static PurchasableItem GetPurchasableItemById(string pId)
 	{
-		return isInitialised ? new PurchasableItem { Id = pId, name = pId } : null;
+		return isInitialised ? new PurchasableItem { name = pId } : null;
 	}
 }

@@ -121,7 +121,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material material;
 	}
 
 	public class LineRenderer : Renderer
@@ -167,7 +166,7 @@ namespace UnityEngine
 					if (Intersect(pRay, c - Abs(half), c + Abs(half), out float d) && d <= pDistance && d < best)
 					{
 						best = d;
-						pHit = new RaycastHit { collider = box, distance = d };
+						pHit = new RaycastHit { collider = box };
 					}
 				}
 			}
@@ -359,7 +358,6 @@ namespace UnityEngine
 			get { return _startAt >= 0 && Time.time >= _startAt && (loop || clip == null || Time.time < _startAt + clip.length); }
 		}
 
-		public void Play() { _startAt = Time.time; }
 		public void PlayDelayed(float pDelay) { _startAt = Time.time + pDelay; }
 		public void Stop() { _startAt = -1f; }
 	}

@@ -46,7 +46,6 @@ namespace UnityEngine
 				}
 				return _dataPath;
 			}
-			set { _dataPath = value; }
 		}
 
 		public static string[] buildScenes
@@ -215,7 +214,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, Escape, E, C, Alpha1, Alpha2, DownArrow
+		Escape, E, C, Alpha1, Alpha2, DownArrow
 	}
 
 	/// <summary>Keys and the mouse, fed by the host: a press or release is seen for one frame.</summary>
@@ -241,9 +240,9 @@ namespace UnityEngine
 		internal static void Reset() { EndFrame(); _mouseHeld = false; mousePosition = Vector3.zero; }
 	}
 
-	public enum SystemLanguage { English, Chinese, Unknown }
-	public enum RuntimePlatform { LinuxPlayer, WindowsEditor, OSXEditor, Android, IPhonePlayer }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum SystemLanguage { English, Chinese }
+	public enum RuntimePlatform { LinuxPlayer, WindowsEditor, OSXEditor }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -264,11 +263,9 @@ namespace UnityEngine
 
 		/// <summary>Replaces the scene at the end of the frame.</summary>
 		public static void LoadLevel(string pName) { Engine.QueueLoad(pName, false); }
-		public static void LoadLevel(int pIndex) { LoadLevel(Engine.SceneName(pIndex)); }
 		public static AsyncOperation LoadLevelAsync(string pName) { return Engine.QueueLoad(pName, false); }
 		public static AsyncOperation LoadLevelAsync(int pIndex) { return LoadLevelAsync(Engine.SceneName(pIndex)); }
 		public static void LoadLevelAdditive(string pName) { Engine.QueueLoad(pName, true); }
-		public static AsyncOperation LoadLevelAdditiveAsync(string pName) { return Engine.QueueLoad(pName, true); }
 	}
 
 	/// <summary>Kept in a JSON file in PlayerPrefs.folder (the PLAYERPREFS_DIR setting, else the user's
@@ -346,8 +343,6 @@ namespace UnityEngine
 			_loaded[key] = result;
 			return pType.IsInstanceOfType(result) ? result : null;
 		}
-
-		public static T Load<T>(string pPath) where T : Object { return (T)Load(pPath, typeof(T)); }
 
 		/// <summary>A named asset, loading every asset file under Resources the first time one is missing.</summary>
 		internal static Object FindNamed(string pName)

@@ -25,7 +25,6 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return !IsNull(o); }
 		public override bool Equals(object o) { return o is Object u ? this == u : (o == null && IsNull(this)); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
@@ -100,7 +99,6 @@ namespace UnityEngine
 			if (!pIsPrefab) Engine.AddRoot(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeFlag; } }
 		public bool activeInHierarchy
 		{
@@ -214,11 +212,9 @@ namespace UnityEngine
 		public override string name { get { return _gameObject != null ? _gameObject.name : base.name; } set { if (_gameObject != null) _gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } }
 
-		public Component GetComponent(Type pType) { return gameObject.GetComponent(pType); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>(bool pIncludeInactive = false) { return gameObject.GetComponentInChildren<T>(pIncludeInactive); }
 		public T[] GetComponentsInChildren<T>(bool pIncludeInactive = false) { return gameObject.GetComponentsInChildren<T>(pIncludeInactive); }
-		public void SendMessage(string pMethod) { gameObject.SendMessage(pMethod); }
 
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }

@@ -15,12 +15,11 @@ public class tk2dTextMesh : MonoBehaviour
 	public string text = string.Empty;
 	public tk2dFontData font;
 	public Vector3 scale = Vector3.one;
-	/// <summary>The text as last committed to the mesh.</summary>
-	public string committedText { get; private set; }
-
+	/// <summary>
+	/// Nothing is drawn here, so there is no mesh to build from the text.
+	/// </summary>
 	public void Commit()
 	{
-		committedText = text;
 	}
 }
 
