@@ -14,13 +14,10 @@ public interface IInteractable
 }
 
 /// <summary>
-/// Base of the pitch's interactables; width and height give the area it takes.
+/// Base of the pitch's interactables.
 /// </summary>
 public abstract class Interactable : PVMonobehaviour, IInteractable
 {
-	public float width = 1f;
-	public float height = 1f;
-
 	public Vector3 position { get { return transform.position; } }
 
 	protected override void OnValidation(OperationResultHandler pResultHandler)
