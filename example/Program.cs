@@ -42,7 +42,9 @@ public static class Host
 		return 0;
 	}
 
-	/// <summary>A fresh engine on the game's data, started from build scene 0 or the named scene.</summary>
+	/// <summary>
+	/// A fresh engine on the game's data, started from build scene 0 or the named scene.
+	/// </summary>
 	public static void Start(string pScene = null)
 	{
 		Engine.Reset();
@@ -52,11 +54,18 @@ public static class Host
 
 	static class RuntimeHelpers
 	{
-		/// <summary>Loads the game's assembly, so the scene data can name its classes.</summary>
-		public static void Touch() { typeof(ApplicationRunner).TypeHandle.ToString(); }
+		/// <summary>
+		/// Loads the game's assembly, so the scene data can name its classes.
+		/// </summary>
+		public static void Touch()
+		{
+			typeof(ApplicationRunner).TypeHandle.ToString();
+		}
 	}
 
-	/// <summary>Runs one command and returns what it prints.</summary>
+	/// <summary>
+	/// Runs one command and returns what it prints.
+	/// </summary>
 	public static string Run(string pLine)
 	{
 		string[] words = pLine.Trim().Split(' ', 2);
@@ -131,15 +140,19 @@ public static class Host
 			foreach (var t in root.GetComponentsInChildren<Transform>(true)) yield return t.gameObject;
 	}
 
-	/// <summary>The object whose path is pPath or ends in it, preferring those that pass the filter.</summary>
+	/// <summary>
+	/// The object whose path is pPath or ends in it, preferring those that pass the filter.
+	/// </summary>
 	public static GameObject Find(string pPath, Func<GameObject, bool> pPrefer)
 	{
 		var matches = All().Where(o => o.path == pPath || o.path.EndsWith("/" + pPath)).ToList();
 		return matches.FirstOrDefault(pPrefer) ?? matches.FirstOrDefault();
 	}
 
-	/// <summary>The application state, each visible view with its texts, sprites and buttons, and in
-	/// a match the pitch.</summary>
+	/// <summary>
+	/// The application state, each visible view with its texts, sprites and buttons, and in
+	/// a match the pitch.
+	/// </summary>
 	public static string Screen()
 	{
 		var sb = new StringBuilder();

@@ -14,9 +14,13 @@ public class GameInteraction
 	public PlayerBase selected { get; private set; }
 	public PlayerBase.State type { get; private set; }
 
-	/// <summary>Where the pointer meets the pitch.</summary>
+	/// <summary>
+	/// Where the pointer meets the pitch.
+	/// </summary>
 	public Vector3 currentPosition { get; private set; }
-	/// <summary>The pointer's position while a player is dragged from; it stays put otherwise.</summary>
+	/// <summary>
+	/// The pointer's position while a player is dragged from; it stays put otherwise.
+	/// </summary>
 	public Vector3 lockedPosition { get; private set; }
 
 	private GameObject _indicator;

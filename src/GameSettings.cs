@@ -4,11 +4,17 @@
 [System.Serializable]
 public class GameSettings
 {
-	/// <summary>How near the pointer must come to a node or player for it to become the target.</summary>
+	/// <summary>
+	/// How near the pointer must come to a node or player for it to become the target.
+	/// </summary>
 	public static float interactionReleaseLimit = 2f;
-	/// <summary>The distance between neighbouring nodes.</summary>
+	/// <summary>
+	/// The distance between neighbouring nodes.
+	/// </summary>
 	public static float interactionLimit = 4f;
-	/// <summary>How far a move or a short pass reaches: a neighbour, across a diagonal for a pass.</summary>
+	/// <summary>
+	/// How far a move or a short pass reaches: a neighbour, across a diagonal for a pass.
+	/// </summary>
 	public static float interactionDistance = 6f;
 	public static float unitQuarter = 1f;
 
@@ -17,6 +23,8 @@ public class GameSettings
 	public static float passShortTime = 0.4f;
 	public static float passLongTime = 0.8f;
 	public static float shootTime = 0.6f;
-	/// <summary>How far in front of its holder the ball lies.</summary>
+	/// <summary>
+	/// How far in front of its holder the ball lies.
+	/// </summary>
 	public static float ballOffset = 0.8f;
 }

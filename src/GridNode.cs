@@ -20,7 +20,9 @@ public class GridNode : Interactable
 	[HideInInspector]
 	public Grid gridRef;
 
-	/// <summary>Everyone standing on the node, in the order they arrived.</summary>
+	/// <summary>
+	/// Everyone standing on the node, in the order they arrived.
+	/// </summary>
 	public List<PlayerBase> population = new List<PlayerBase>();
 
 	private GridNodeGraphics _graphics;

@@ -47,12 +47,16 @@ public abstract class PlayerBase : Interactable
 
 	public Grid grid { get { return startNode.gridRef; } }
 
-	/// <summary>Where the ball lies when this character holds it: just in front of its feet.</summary>
+	/// <summary>
+	/// Where the ball lies when this character holds it: just in front of its feet.
+	/// </summary>
 	public Vector3 ballPosition { get { return position + transform.forward * GameSettings.ballOffset; } }
 
 	public bool hasBall { get { return ballReference != null && ballReference.IsControlledBy(this); } }
 
-	/// <summary>Static characters never leave their node.</summary>
+	/// <summary>
+	/// Static characters never leave their node.
+	/// </summary>
 	public virtual bool canMove { get { return playerType != PlayerType.STATIC; } }
 
 	public abstract void Prepare();

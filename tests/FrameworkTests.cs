@@ -11,7 +11,10 @@ using Xunit;
 public class FrameworkTests
 {
 	float _now;
-	ChainReaction NewChain() { return new ChainReaction { timeProvider = () => _now }; }
+	ChainReaction NewChain()
+	{
+		return new ChainReaction { timeProvider = () => _now };
+	}
 
 	void Tick(ChainReaction pChain, float pSeconds)
 	{
@@ -90,8 +93,15 @@ public class FrameworkTests
 	{
 		public int loads, updates;
 		public bool isLoaded { get; set; }
-		public void Load() { loads++; }
-		public void Update() { if (++updates == 2) isLoaded = true; }
+		public void Load()
+		{
+			loads++;
+		}
+
+		public void Update()
+		{
+			if (++updates == 2) isLoaded = true;
+		}
 	}
 
 	class TargetState : ApplicationDependencyState
@@ -99,7 +109,11 @@ public class FrameworkTests
 		public IDependency[] list;
 		public bool begun;
 		public override IDependency[] dependencies { get { return list; } }
-		public override void Begin() { begun = true; }
+		public override void Begin()
+		{
+			begun = true;
+		}
+
 		public override void Update() { }
 		public override void End() { }
 	}

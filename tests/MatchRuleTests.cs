@@ -14,8 +14,15 @@ public class MatchRuleTests
 		return (GameSession)typeof(GameRunner).GetField("_session", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(runner);
 	}
 
-	static GridNode Node(string pPath) { return Host.Find(pPath, o => o.activeInHierarchy).GetComponent<GridNode>(); }
-	static Player PlayerNamed(string pName) { return Game().players.First(p => p.name == pName); }
+	static GridNode Node(string pPath)
+	{
+		return Host.Find(pPath, o => o.activeInHierarchy).GetComponent<GridNode>();
+	}
+
+	static Player PlayerNamed(string pName)
+	{
+		return Game().players.First(p => p.name == pName);
+	}
 
 	static void Start(int pLevel, int pPack = 1)
 	{

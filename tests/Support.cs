@@ -23,7 +23,9 @@ public static class Play
 		return Run("wait 8");
 	}
 
-	/// <summary>A new, empty PlayerPrefs folder under one folder for all test runs.</summary>
+	/// <summary>
+	/// A new, empty PlayerPrefs folder under one folder for all test runs.
+	/// </summary>
 	public static string FreshFolder()
 	{
 		return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
@@ -46,7 +48,10 @@ public static class Play
 		return output;
 	}
 
-	public static string Screen() { return Host.Screen(); }
+	public static string Screen()
+	{
+		return Host.Screen();
+	}
 
 	public static ApplicationSession Session()
 	{
@@ -59,34 +64,44 @@ public static class Play
 		return Screen().Split('\n')[1];
 	}
 
-	/// <summary>From the home screen to the start of a level of the first pack with the first team.</summary>
+	/// <summary>
+	/// From the home screen to the start of a level of the first pack with the first team.
+	/// </summary>
 	public static void ToLevel(int pLevel, int pPack = 1)
 	{
 		Run("click Button Play", "wait 2", "click PackRow-1/PackButton-" + pPack, "wait 2",
 			"click TeamRow-1/TeamButton-1", "wait 2", "click LevelRow-1/LevelButton-" + pLevel, "wait 3");
 	}
 
-	/// <summary>Drags a player to each node in turn, waiting out each turn, and returns the screen.</summary>
+	/// <summary>
+	/// Drags a player to each node in turn, waiting out each turn, and returns the screen.
+	/// </summary>
 	public static string Walk(string pPlayer, params string[] pNodes)
 	{
 		foreach (var node in pNodes) Run("drag Players/" + pPlayer + " " + node, "wait 3");
 		return Screen();
 	}
 
-	/// <summary>Fails the match by the HUD's replay button, pCount times, and returns the screen.</summary>
+	/// <summary>
+	/// Fails the match by the HUD's replay button, pCount times, and returns the screen.
+	/// </summary>
 	public static string Replays(int pCount)
 	{
 		for (int i = 0; i < pCount; i++) Run("click Replay", "wait 3");
 		return Screen();
 	}
 
-	/// <summary>Past the tutorial popup into play.</summary>
+	/// <summary>
+	/// Past the tutorial popup into play.
+	/// </summary>
 	public static void Kickoff()
 	{
 		Run("click Button-Continue", "wait 2", "click GenericPopupView/Button-OK", "wait 3");
 	}
 
-	/// <summary>A fresh start on levels already played: each identifier with its record.</summary>
+	/// <summary>
+	/// A fresh start on levels already played: each identifier with its record.
+	/// </summary>
 	public static void LaunchWithRecords(params (string identifier, int turns)[] pRecords)
 	{
 		Launch();

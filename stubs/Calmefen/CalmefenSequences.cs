@@ -15,7 +15,9 @@ namespace CalmefenSequences
 		bool _playing;
 		Action _onComplete;
 
-		/// <summary>Plays from the start; the callback runs once the length has passed.</summary>
+		/// <summary>
+		/// Plays from the start; the callback runs once the length has passed.
+		/// </summary>
 		public void Play(Action pOnComplete = null)
 		{
 			_time = 0;
@@ -29,8 +31,15 @@ namespace CalmefenSequences
 			_onComplete = null;
 		}
 
-		public void SampleStart() { _time = 0; }
-		public void SampleEnd() { _time = length; }
+		public void SampleStart()
+		{
+			_time = 0;
+		}
+
+		public void SampleEnd()
+		{
+			_time = length;
+		}
 
 		void Update()
 		{

@@ -12,7 +12,9 @@ namespace Hello
 {
 	public static class ArrayExtensions
 	{
-		/// <summary>The first element that matches, or the default.</summary>
+		/// <summary>
+		/// The first element that matches, or the default.
+		/// </summary>
 		public static T Find<T>(this T[] pArray, Predicate<T> pMatch)
 		{
 			foreach (var item in pArray) if (pMatch(item)) return item;
@@ -26,13 +28,18 @@ namespace Hello.Validation
 	public class ValidationResultHandler
 	{
 		public readonly List<string> errors = new List<string>();
-		public void AddError(string pMessage) { errors.Add(pMessage); }
+		public void AddError(string pMessage)
+		{
+			errors.Add(pMessage);
+		}
 	}
 
 	public static class ElementPath
 	{
-		/// <summary>string.Empty is the object itself; "*/A/B" is the first descendant, inactive ones
-		/// included, whose path ends in A/B; "A/B" is the path below the object.</summary>
+		/// <summary>
+		/// string.Empty is the object itself; "*/A/B" is the first descendant, inactive ones
+		/// included, whose path ends in A/B; "A/B" is the path below the object.
+		/// </summary>
 		public static T Find<T>(Component pRoot, string pPath)
 		{
 			GameObject target = null;
@@ -82,13 +89,17 @@ namespace Hello.Validation
 
 		protected abstract void OnValidateComponent(ValidationResultHandler pResultHandler);
 
-		/// <summary>An element validates itself as it wakes, unless something did so before.</summary>
+		/// <summary>
+		/// An element validates itself as it wakes, unless something did so before.
+		/// </summary>
 		void Awake()
 		{
 			if (!isValidated) Validate();
 		}
 
-		/// <summary>Runs the lookups; each missing element is reported once.</summary>
+		/// <summary>
+		/// Runs the lookups; each missing element is reported once.
+		/// </summary>
 		public void Validate()
 		{
 			validationResult = new ValidationResultHandler();
@@ -107,7 +118,9 @@ namespace Hello.Validation
 
 	public abstract class ValidatableGUIElement : ValidatableMonoBehaviour
 	{
-		/// <summary>The sequence player of that name on this element or below it.</summary>
+		/// <summary>
+		/// The sequence player of that name on this element or below it.
+		/// </summary>
 		protected CalmefenSequencePlayer ValidateCalmefenSequencePlayer(string pName)
 		{
 			var player = GetComponentsInChildren<CalmefenSequencePlayer>(true).FirstOrDefault(p => p.sequenceName == pName);

@@ -10,7 +10,9 @@ using System.Text.Json.Nodes;
 
 public static class JSON
 {
-	/// <summary>Null when the text is not JSON.</summary>
+	/// <summary>
+	/// Null when the text is not JSON.
+	/// </summary>
 	public static object JsonDecode(string pJson)
 	{
 		try
@@ -46,11 +48,26 @@ namespace JohJSON
 		readonly JsonObject _parent;
 		readonly string _key;
 
-		public JSONNode() { _object = new JsonObject(); }
-		JSONNode(JsonObject pObject) { _object = pObject; }
-		JSONNode(JsonObject pParent, string pKey) { _parent = pParent; _key = pKey; }
+		public JSONNode()
+		{
+			_object = new JsonObject();
+		}
 
-		public static JSONNode CreateFromString(string pJson) { return new JSONNode(JsonNode.Parse(pJson).AsObject()); }
+		JSONNode(JsonObject pObject)
+		{
+			_object = pObject;
+		}
+
+		JSONNode(JsonObject pParent, string pKey)
+		{
+			_parent = pParent;
+			_key = pKey;
+		}
+
+		public static JSONNode CreateFromString(string pJson)
+		{
+			return new JSONNode(JsonNode.Parse(pJson).AsObject());
+		}
 
 		public JSONNode this[string pKey]
 		{
@@ -76,6 +93,9 @@ namespace JohJSON
 			set { _parent[_key] = value; }
 		}
 
-		public override string ToString() { return _object != null ? _object.ToJsonString() : value?.ToJsonString() ?? string.Empty; }
+		public override string ToString()
+		{
+			return _object != null ? _object.ToJsonString() : value?.ToJsonString() ?? string.Empty;
+		}
 	}
 }

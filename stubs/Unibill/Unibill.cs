@@ -45,7 +45,9 @@ public static class Unibiller
 		if (onBillerReady != null) onBillerReady(UnibillState.SUCCESS);
 	}
 
-	/// <summary>No payment can be made here, so every purchase fails.</summary>
+	/// <summary>
+	/// No payment can be made here, so every purchase fails.
+	/// </summary>
 	public static void initiatePurchase(string pId, string pDeveloperPayload)
 	{
 		var item = GetPurchasableItemById(pId);
@@ -74,7 +76,9 @@ public static class Unibiller
 		PlayerPrefs.SetString(BALANCE + pCurrency, (GetCurrencyBalance(pCurrency) + pAmount).ToString(CultureInfo.InvariantCulture));
 	}
 
-	/// <summary>False, and no change, when the balance is too small.</summary>
+	/// <summary>
+	/// False, and no change, when the balance is too small.
+	/// </summary>
 	public static bool DebitBalance(string pCurrency, decimal pAmount)
 	{
 		var balance = GetCurrencyBalance(pCurrency);
@@ -83,7 +87,9 @@ public static class Unibiller
 		return true;
 	}
 
-	/// <summary>Known once the biller is initialised; without a store the price is unknown.</summary>
+	/// <summary>
+	/// Known once the biller is initialised; without a store the price is unknown.
+	/// </summary>
 	public static PurchasableItem GetPurchasableItemById(string pId)
 	{
 		return isInitialised ? new PurchasableItem { name = pId } : null;

@@ -38,8 +38,15 @@ namespace UnityEngine
 
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
-		public Transform Find(string pName) { return children.FirstOrDefault(c => c.name == pName); }
+		public Transform GetChild(int i)
+		{
+			return children[i];
+		}
+
+		public Transform Find(string pName)
+		{
+			return children.FirstOrDefault(c => c.name == pName);
+		}
 
 		public Quaternion rotation
 		{
@@ -55,7 +62,10 @@ namespace UnityEngine
 			set { localPosition = _parent == null ? value : _parent.InverseTransformPoint(value); }
 		}
 
-		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+		public Vector3 TransformPoint(Vector3 p)
+		{
+			return position + rotation * Vector3.Scale(lossyScale, p);
+		}
 
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
@@ -68,8 +78,15 @@ namespace UnityEngine
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 
-		public void Rotate(Vector3 pAxis, float pAngle) { localRotation = localRotation * Quaternion.AngleAxis(pAngle, pAxis); }
-		public void LookAt(Vector3 pTarget) { rotation = Quaternion.LookRotation(pTarget - position); }
+		public void Rotate(Vector3 pAxis, float pAngle)
+		{
+			localRotation = localRotation * Quaternion.AngleAxis(pAngle, pAxis);
+		}
+
+		public void LookAt(Vector3 pTarget)
+		{
+			rotation = Quaternion.LookRotation(pTarget - position);
+		}
 	}
 
 	public class Camera : Behaviour
@@ -77,7 +94,9 @@ namespace UnityEngine
 		public float pixelsPerUnit = 10f;
 		public float height = 50f;
 
-		/// <summary>The first enabled camera tagged MainCamera.</summary>
+		/// <summary>
+		/// The first enabled camera tagged MainCamera.
+		/// </summary>
 		public static Camera main
 		{
 			get
@@ -89,8 +108,10 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>A plain top-down projection: the screen centre lies under the camera, y up on
-		/// screen is +z in the world, and the ray points straight down.</summary>
+		/// <summary>
+		/// A plain top-down projection: the screen centre lies under the camera, y up on
+		/// screen is +z in the world, and the ray points straight down.
+		/// </summary>
 		public Ray ScreenPointToRay(Vector3 pScreen)
 		{
 			var p = transform.position;
@@ -115,7 +136,10 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		public void SetColor(string pName, Color pColor) { colors[pName] = pColor; }
+		public void SetColor(string pName, Color pColor)
+		{
+			colors[pName] = pColor;
+		}
 	}
 
 	public class Renderer : Component
@@ -126,8 +150,15 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		public Vector3[] positions = new Vector3[0];
-		public void SetVertexCount(int pCount) { Array.Resize(ref positions, pCount); }
-		public void SetPosition(int pIndex, Vector3 pPosition) { positions[pIndex] = pPosition; }
+		public void SetVertexCount(int pCount)
+		{
+			Array.Resize(ref positions, pCount);
+		}
+
+		public void SetPosition(int pIndex, Vector3 pPosition)
+		{
+			positions[pIndex] = pPosition;
+		}
 	}
 
 	public class Collider : Component
@@ -145,13 +176,18 @@ namespace UnityEngine
 	public static class LayerMask
 	{
 		static readonly string[] _names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Player", "Node", "GUI" };
-		public static int NameToLayer(string pName) { return Array.IndexOf(_names, pName); }
+		public static int NameToLayer(string pName)
+		{
+			return Array.IndexOf(_names, pName);
+		}
 	}
 
 	public static class Physics
 	{
-		/// <summary>Casts against the axis-aligned boxes of the active box colliders in the mask; the
-		/// nearest hit wins.</summary>
+		/// <summary>
+		/// Casts against the axis-aligned boxes of the active box colliders in the mask; the
+		/// nearest hit wins.
+		/// </summary>
 		public static bool Raycast(Ray pRay, out RaycastHit pHit, float pDistance, int pLayerMask)
 		{
 			pHit = default(RaycastHit);
@@ -173,7 +209,10 @@ namespace UnityEngine
 			return pHit.collider != null;
 		}
 
-		static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
+		static Vector3 Abs(Vector3 v)
+		{
+			return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
+		}
 
 		static bool Intersect(Ray r, Vector3 min, Vector3 max, out float pDist)
 		{
@@ -198,8 +237,10 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>An animation event: after a trigger, the named message is sent to the object once
-	/// the delay has passed, as an event in the triggered clip would.</summary>
+	/// <summary>
+	/// An animation event: after a trigger, the named message is sent to the object once
+	/// the delay has passed, as an event in the triggered clip would.
+	/// </summary>
 	[Serializable]
 	public class AnimatorEvent
 	{
@@ -211,7 +252,9 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		public List<AnimatorEvent> events = new List<AnimatorEvent>();
-		/// <summary>The last trigger set, so a reader can tell what the character is doing.</summary>
+		/// <summary>
+		/// The last trigger set, so a reader can tell what the character is doing.
+		/// </summary>
 		public string lastTrigger = string.Empty;
 
 		public void SetTrigger(string pName)
@@ -358,8 +401,15 @@ namespace UnityEngine
 			get { return _startAt >= 0 && Time.time >= _startAt && (loop || clip == null || Time.time < _startAt + clip.length); }
 		}
 
-		public void PlayDelayed(float pDelay) { _startAt = Time.time + pDelay; }
-		public void Stop() { _startAt = -1f; }
+		public void PlayDelayed(float pDelay)
+		{
+			_startAt = Time.time + pDelay;
+		}
+
+		public void Stop()
+		{
+			_startAt = -1f;
+		}
 	}
 
 	public static class Gizmos
@@ -373,16 +423,30 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object pMessage) { Console.Error.WriteLine(pMessage); }
-		public static void LogWarning(object pMessage) { Console.Error.WriteLine("Warning: " + pMessage); }
-		public static void LogError(object pMessage) { Console.Error.WriteLine("Error: " + pMessage); }
+		public static void Log(object pMessage)
+		{
+			Console.Error.WriteLine(pMessage);
+		}
+
+		public static void LogWarning(object pMessage)
+		{
+			Console.Error.WriteLine("Warning: " + pMessage);
+		}
+
+		public static void LogError(object pMessage)
+		{
+			Console.Error.WriteLine("Error: " + pMessage);
+		}
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute
 	{
 		public Type type;
-		public RequireComponent(Type pType) { type = pType; }
+		public RequireComponent(Type pType)
+		{
+			type = pType;
+		}
 	}
 	public class HideInInspector : Attribute { }
 	public class SerializeField : Attribute { }

@@ -232,7 +232,9 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>Copies what Unity serializes: public fields and [SerializeField] ones.</summary>
+		/// <summary>
+		/// Copies what Unity serializes: public fields and [SerializeField] ones.
+		/// </summary>
 		static void CopyFields(object pFrom, object pTo, Dictionary<Object, Object> pMap)
 		{
 			for (var t = pFrom.GetType(); t != null && t != typeof(Object); t = t.BaseType)

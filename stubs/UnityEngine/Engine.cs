@@ -22,13 +22,17 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
 		internal static bool building;
 
-		/// <summary>Exceptions thrown by scripts during a frame; they are logged and the frame goes on, as in Unity.</summary>
+		/// <summary>
+		/// Exceptions thrown by scripts during a frame; they are logged and the frame goes on, as in Unity.
+		/// </summary>
 		public static readonly List<Exception> errors = new List<Exception>();
 		public static bool quitRequested;
 		public static readonly List<string> openedUrls = new List<string>();
 
 		static string _dataPath;
-		/// <summary>The folder holding Scenes/ and Resources/: set by a setting, or found upwards from the program.</summary>
+		/// <summary>
+		/// The folder holding Scenes/ and Resources/: set by a setting, or found upwards from the program.
+		/// </summary>
 		public static string dataPath
 		{
 			get
@@ -55,8 +59,10 @@ namespace UnityEngine
 
 		public static IEnumerable<GameObject> rootObjects { get { return roots.ToArray(); } }
 
-		/// <summary>Drops every scene object and the frame state, for a fresh start in the same process;
-		/// loaded assets stay, as they would in one process.</summary>
+		/// <summary>
+		/// Drops every scene object and the frame state, for a fresh start in the same process;
+		/// loaded assets stay, as they would in one process.
+		/// </summary>
 		public static void Reset()
 		{
 			foreach (var root in roots.ToArray()) root.DestroyTree();
@@ -69,7 +75,9 @@ namespace UnityEngine
 			Application.loadedLevelName = null;
 		}
 
-		/// <summary>Loads build scene 0, or the named scene, as the first scene.</summary>
+		/// <summary>
+		/// Loads build scene 0, or the named scene, as the first scene.
+		/// </summary>
 		public static void Boot(string pScene = null)
 		{
 			LoadScene(pScene ?? buildScenes[0], false);
@@ -137,7 +145,9 @@ namespace UnityEngine
 			if (m != null) Guard(() => m.Invoke(pBehaviour, null));
 		}
 
-		/// <summary>The most derived parameterless method of that name, whatever its access.</summary>
+		/// <summary>
+		/// The most derived parameterless method of that name, whatever its access.
+		/// </summary>
 		internal static MethodInfo FindMethod(Type pType, string pName)
 		{
 			string key = pType.FullName + "::" + pName;
@@ -151,9 +161,20 @@ namespace UnityEngine
 			return found;
 		}
 
-		internal static void AddRoot(GameObject pObject) { if (!roots.Contains(pObject)) roots.Add(pObject); }
-		internal static void Register(MonoBehaviour pBehaviour) { behaviours.Add(pBehaviour); }
-		internal static void Unregister(MonoBehaviour pBehaviour) { behaviours.Remove(pBehaviour); }
+		internal static void AddRoot(GameObject pObject)
+		{
+			if (!roots.Contains(pObject)) roots.Add(pObject);
+		}
+
+		internal static void Register(MonoBehaviour pBehaviour)
+		{
+			behaviours.Add(pBehaviour);
+		}
+
+		internal static void Unregister(MonoBehaviour pBehaviour)
+		{
+			behaviours.Remove(pBehaviour);
+		}
 
 		internal static void Awake(Component pComponent)
 		{
@@ -184,7 +205,10 @@ namespace UnityEngine
 			foreach (var root in created) AwakeTree(root);
 		}
 
-		internal static string SceneName(int pIndex) { return buildScenes[pIndex]; }
+		internal static string SceneName(int pIndex)
+		{
+			return buildScenes[pIndex];
+		}
 
 		internal static AsyncOperation QueueLoad(string pScene, bool pAdditive)
 		{
@@ -208,8 +232,17 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		internal static void Advance(float pDelta) { deltaTime = pDelta; time += pDelta; realtimeSinceStartup += pDelta; }
-		internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0; }
+		internal static void Advance(float pDelta)
+		{
+			deltaTime = pDelta;
+			time += pDelta;
+			realtimeSinceStartup += pDelta;
+		}
+
+		internal static void Reset()
+		{
+			time = deltaTime = realtimeSinceStartup = 0;
+		}
 	}
 
 	public enum KeyCode
@@ -217,27 +250,82 @@ namespace UnityEngine
 		Escape, E, C, Alpha1, Alpha2, DownArrow
 	}
 
-	/// <summary>Keys and the mouse, fed by the host: a press or release is seen for one frame.</summary>
+	/// <summary>
+	/// Keys and the mouse, fed by the host: a press or release is seen for one frame.
+	/// </summary>
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> _down = new HashSet<KeyCode>(), _up = new HashSet<KeyCode>();
 		static bool _mouseHeld, _mouseDown, _mouseUp;
 		public static Vector3 mousePosition { get; private set; }
 
-		public static bool GetKeyDown(KeyCode k) { return _down.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return _up.Contains(k); }
-		public static bool GetMouseButton(int b) { return b == 0 && _mouseHeld; }
-		public static bool GetMouseButtonDown(int b) { return b == 0 && _mouseDown; }
-		public static bool GetMouseButtonUp(int b) { return b == 0 && _mouseUp; }
+		public static bool GetKeyDown(KeyCode k)
+		{
+			return _down.Contains(k);
+		}
 
-		public static void PressKey(KeyCode k) { _down.Add(k); }
-		public static void ReleaseKey(KeyCode k) { _up.Add(k); }
-		public static void PressMouse(Vector3 pPosition) { mousePosition = pPosition; _mouseHeld = true; _mouseDown = true; }
-		public static void MoveMouse(Vector3 pPosition) { mousePosition = pPosition; }
-		public static void ReleaseMouse(Vector3 pPosition) { mousePosition = pPosition; _mouseHeld = false; _mouseUp = true; }
+		public static bool GetKeyUp(KeyCode k)
+		{
+			return _up.Contains(k);
+		}
 
-		internal static void EndFrame() { _down.Clear(); _up.Clear(); _mouseDown = _mouseUp = false; }
-		internal static void Reset() { EndFrame(); _mouseHeld = false; mousePosition = Vector3.zero; }
+		public static bool GetMouseButton(int b)
+		{
+			return b == 0 && _mouseHeld;
+		}
+
+		public static bool GetMouseButtonDown(int b)
+		{
+			return b == 0 && _mouseDown;
+		}
+
+		public static bool GetMouseButtonUp(int b)
+		{
+			return b == 0 && _mouseUp;
+		}
+
+		public static void PressKey(KeyCode k)
+		{
+			_down.Add(k);
+		}
+
+		public static void ReleaseKey(KeyCode k)
+		{
+			_up.Add(k);
+		}
+
+		public static void PressMouse(Vector3 pPosition)
+		{
+			mousePosition = pPosition;
+			_mouseHeld = true;
+			_mouseDown = true;
+		}
+
+		public static void MoveMouse(Vector3 pPosition)
+		{
+			mousePosition = pPosition;
+		}
+
+		public static void ReleaseMouse(Vector3 pPosition)
+		{
+			mousePosition = pPosition;
+			_mouseHeld = false;
+			_mouseUp = true;
+		}
+
+		internal static void EndFrame()
+		{
+			_down.Clear();
+			_up.Clear();
+			_mouseDown = _mouseUp = false;
+		}
+
+		internal static void Reset()
+		{
+			EndFrame();
+			_mouseHeld = false;
+			mousePosition = Vector3.zero;
+		}
 	}
 
 	public enum SystemLanguage { English, Chinese }
@@ -251,25 +339,51 @@ namespace UnityEngine
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
-		/// <summary>Ends the host's run.</summary>
-		public static void Quit() { Engine.quitRequested = true; }
+		/// <summary>
+		/// Ends the host's run.
+		/// </summary>
+		public static void Quit()
+		{
+			Engine.quitRequested = true;
+		}
 
-		/// <summary>Stands in for the browser: the address is printed.</summary>
+		/// <summary>
+		/// Stands in for the browser: the address is printed.
+		/// </summary>
 		public static void OpenURL(string pUrl)
 		{
 			Engine.openedUrls.Add(pUrl);
 			Console.WriteLine("[browser opens] " + pUrl);
 		}
 
-		/// <summary>Replaces the scene at the end of the frame.</summary>
-		public static void LoadLevel(string pName) { Engine.QueueLoad(pName, false); }
-		public static AsyncOperation LoadLevelAsync(string pName) { return Engine.QueueLoad(pName, false); }
-		public static AsyncOperation LoadLevelAsync(int pIndex) { return LoadLevelAsync(Engine.SceneName(pIndex)); }
-		public static void LoadLevelAdditive(string pName) { Engine.QueueLoad(pName, true); }
+		/// <summary>
+		/// Replaces the scene at the end of the frame.
+		/// </summary>
+		public static void LoadLevel(string pName)
+		{
+			Engine.QueueLoad(pName, false);
+		}
+
+		public static AsyncOperation LoadLevelAsync(string pName)
+		{
+			return Engine.QueueLoad(pName, false);
+		}
+
+		public static AsyncOperation LoadLevelAsync(int pIndex)
+		{
+			return LoadLevelAsync(Engine.SceneName(pIndex));
+		}
+
+		public static void LoadLevelAdditive(string pName)
+		{
+			Engine.QueueLoad(pName, true);
+		}
 	}
 
-	/// <summary>Kept in a JSON file in PlayerPrefs.folder (the PLAYERPREFS_DIR setting, else the user's
-	/// local application data), written on every change.</summary>
+	/// <summary>
+	/// Kept in a JSON file in PlayerPrefs.folder (the PLAYERPREFS_DIR setting, else the user's
+	/// local application data), written on every change.
+	/// </summary>
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, string> _values;
@@ -301,12 +415,31 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Reload() { _values = null; }
+		internal static void Reload()
+		{
+			_values = null;
+		}
 
-		public static string GetString(string pKey, string pDefault = "") { return values.TryGetValue(pKey, out var v) ? v : pDefault; }
-		public static int GetInt(string pKey, int pDefault = 0) { return values.TryGetValue(pKey, out var v) && int.TryParse(v, out int i) ? i : pDefault; }
-		public static void SetString(string pKey, string pValue) { values[pKey] = pValue; Save(); }
-		public static void SetInt(string pKey, int pValue) { SetString(pKey, pValue.ToString()); }
+		public static string GetString(string pKey, string pDefault = "")
+		{
+			return values.TryGetValue(pKey, out var v) ? v : pDefault;
+		}
+
+		public static int GetInt(string pKey, int pDefault = 0)
+		{
+			return values.TryGetValue(pKey, out var v) && int.TryParse(v, out int i) ? i : pDefault;
+		}
+
+		public static void SetString(string pKey, string pValue)
+		{
+			values[pKey] = pValue;
+			Save();
+		}
+
+		public static void SetInt(string pKey, int pValue)
+		{
+			SetString(pKey, pValue.ToString());
+		}
 
 		public static void Save()
 		{
@@ -315,15 +448,20 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Loads Resources/PATH.json: a text asset, or, when its root object names a "$type",
-	/// an asset read by DataReader. Loaded assets are kept, so a second load gives the same object.</summary>
+	/// <summary>
+	/// Loads Resources/PATH.json: a text asset, or, when its root object names a "$type",
+	/// an asset read by DataReader. Loaded assets are kept, so a second load gives the same object.
+	/// </summary>
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
 		internal static readonly Dictionary<string, Object> named = new Dictionary<string, Object>();
 		static bool _allLoaded;
 
-		public static Object Load(string pPath) { return Load(pPath, typeof(Object)); }
+		public static Object Load(string pPath)
+		{
+			return Load(pPath, typeof(Object));
+		}
 
 		public static Object Load(string pPath, Type pType)
 		{
@@ -344,7 +482,9 @@ namespace UnityEngine
 			return pType.IsInstanceOfType(result) ? result : null;
 		}
 
-		/// <summary>A named asset, loading every asset file under Resources the first time one is missing.</summary>
+		/// <summary>
+		/// A named asset, loading every asset file under Resources the first time one is missing.
+		/// </summary>
 		internal static Object FindNamed(string pName)
 		{
 			if (!named.ContainsKey(pName) && !_allLoaded)

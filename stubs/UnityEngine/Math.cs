@@ -9,7 +9,12 @@ namespace UnityEngine
 	public struct Vector3
 	{
 		public float x, y, z;
-		public Vector3(float pX, float pY, float pZ) { x = pX; y = pY; z = pZ; }
+		public Vector3(float pX, float pY, float pZ)
+		{
+			x = pX;
+			y = pY;
+			z = pZ;
+		}
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
@@ -21,21 +26,76 @@ namespace UnityEngine
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
-		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
-		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
-		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
-		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-		public override bool Equals(object o) { return o is Vector3 v && this == v; }
-		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode(); }
+		public static Vector3 operator +(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+		}
 
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
-		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
+		public static Vector3 operator -(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+		}
+
+		public static Vector3 operator *(Vector3 a, float d)
+		{
+			return new Vector3(a.x * d, a.y * d, a.z * d);
+		}
+
+		public static Vector3 operator *(float d, Vector3 a)
+		{
+			return a * d;
+		}
+
+		public static Vector3 operator /(Vector3 a, float d)
+		{
+			return new Vector3(a.x / d, a.y / d, a.z / d);
+		}
+
+		public static bool operator ==(Vector3 a, Vector3 b)
+		{
+			return (a - b).magnitude < 1e-5f;
+		}
+
+		public static bool operator !=(Vector3 a, Vector3 b)
+		{
+			return !(a == b);
+		}
+
+		public override bool Equals(object o)
+		{
+			return o is Vector3 v && this == v;
+		}
+
+		public override int GetHashCode()
+		{
+			return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode();
+		}
+
+		public static float Distance(Vector3 a, Vector3 b)
+		{
+			return (a - b).magnitude;
+		}
+
+		public static float Dot(Vector3 a, Vector3 b)
+		{
+			return a.x * b.x + a.y * b.y + a.z * b.z;
+		}
+
+		public static Vector3 Cross(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+		}
+
+		public static Vector3 Scale(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+		}
+
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
+		{
+			t = Mathf.Clamp01(t);
+			return a + (b - a) * t;
+		}
 
 		public override string ToString()
 		{
@@ -46,7 +106,14 @@ namespace UnityEngine
 	public struct Quaternion
 	{
 		public float x, y, z, w;
-		public Quaternion(float pX, float pY, float pZ, float pW) { x = pX; y = pY; z = pZ; w = pW; }
+		public Quaternion(float pX, float pY, float pZ, float pW)
+		{
+			x = pX;
+			y = pY;
+			z = pZ;
+			w = pW;
+		}
+
 		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
@@ -65,7 +132,10 @@ namespace UnityEngine
 			return v + q.w * t + Vector3.Cross(u, t);
 		}
 
-		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+		public static Quaternion Inverse(Quaternion q)
+		{
+			return new Quaternion(-q.x, -q.y, -q.z, q.w);
+		}
 
 		/// <summary>
 		/// From a to b by t, the shorter way round, normalised.
@@ -87,12 +157,17 @@ namespace UnityEngine
 			return new Quaternion(n.x, n.y, n.z, (float)Math.Cos(half));
 		}
 
-		/// <summary>Unity's order: z first, then x, then y.</summary>
+		/// <summary>
+		/// Unity's order: z first, then x, then y.
+		/// </summary>
 		public static Quaternion Euler(float pX, float pY, float pZ)
 		{
 			return AngleAxis(pY, Vector3.up) * AngleAxis(pX, Vector3.right) * AngleAxis(pZ, Vector3.forward);
 		}
-		public static Quaternion Euler(Vector3 v) { return Euler(v.x, v.y, v.z); }
+		public static Quaternion Euler(Vector3 v)
+		{
+			return Euler(v.x, v.y, v.z);
+		}
 
 		public Vector3 eulerAngles
 		{
@@ -122,7 +197,14 @@ namespace UnityEngine
 	public struct Color
 	{
 		public float r, g, b, a;
-		public Color(float pR, float pG, float pB, float pA = 1f) { r = pR; g = pG; b = pB; a = pA; }
+		public Color(float pR, float pG, float pB, float pA = 1f)
+		{
+			r = pR;
+			g = pG;
+			b = pB;
+			a = pA;
+		}
+
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
 		public static Color green { get { return new Color(0, 1, 0, 1); } }
@@ -140,32 +222,92 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
-		public static float Max(float a, float b) { return Math.Max(a, b); }
-		public static int Max(int a, int b) { return Math.Max(a, b); }
-		public static int Min(int a, int b) { return Math.Min(a, b); }
-		public static float Abs(float v) { return Math.Abs(v); }
-		public static float Sqrt(float v) { return (float)Math.Sqrt(v); }
-		public static float Sin(float v) { return (float)Math.Sin(v); }
-		public static float Cos(float v) { return (float)Math.Cos(v); }
-		public static int CeilToInt(float v) { return (int)Math.Ceiling(v); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length); }
+		public static float Clamp(float v, float min, float max)
+		{
+			return v < min ? min : v > max ? max : v;
+		}
+
+		public static float Clamp01(float v)
+		{
+			return Clamp(v, 0f, 1f);
+		}
+
+		public static float Max(float a, float b)
+		{
+			return Math.Max(a, b);
+		}
+
+		public static int Max(int a, int b)
+		{
+			return Math.Max(a, b);
+		}
+
+		public static int Min(int a, int b)
+		{
+			return Math.Min(a, b);
+		}
+
+		public static float Abs(float v)
+		{
+			return Math.Abs(v);
+		}
+
+		public static float Sqrt(float v)
+		{
+			return (float)Math.Sqrt(v);
+		}
+
+		public static float Sin(float v)
+		{
+			return (float)Math.Sin(v);
+		}
+
+		public static float Cos(float v)
+		{
+			return (float)Math.Cos(v);
+		}
+
+		public static int CeilToInt(float v)
+		{
+			return (int)Math.Ceiling(v);
+		}
+
+		public static float Lerp(float a, float b, float t)
+		{
+			return a + (b - a) * Clamp01(t);
+		}
+
+		public static float Repeat(float t, float length)
+		{
+			return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
+		}
 	}
 
 	public static class Random
 	{
 		static System.Random _random = new System.Random(7);
-		/// <summary>The upper bound is exclusive, as in Unity's integer overload.</summary>
-		public static int Range(int pMin, int pMax) { return pMax <= pMin ? pMin : _random.Next(pMin, pMax); }
+		/// <summary>
+		/// The upper bound is exclusive, as in Unity's integer overload.
+		/// </summary>
+		public static int Range(int pMin, int pMax)
+		{
+			return pMax <= pMin ? pMin : _random.Next(pMin, pMax);
+		}
 	}
 
 	public struct Ray
 	{
 		public Vector3 origin, direction;
-		public Ray(Vector3 pOrigin, Vector3 pDirection) { origin = pOrigin; direction = pDirection.normalized; }
-		public Vector3 GetPoint(float d) { return origin + direction * d; }
+		public Ray(Vector3 pOrigin, Vector3 pDirection)
+		{
+			origin = pOrigin;
+			direction = pDirection.normalized;
+		}
+
+		public Vector3 GetPoint(float d)
+		{
+			return origin + direction * d;
+		}
 	}
 
 	public struct RaycastHit

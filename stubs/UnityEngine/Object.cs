@@ -16,7 +16,10 @@ namespace UnityEngine
 
 		public virtual string name { get { return _name; } set { _name = value; } }
 
-		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+		static bool IsNull(Object o)
+		{
+			return ReferenceEquals(o, null) || o.destroyed;
+		}
 
 		public static bool operator ==(Object a, Object b)
 		{
@@ -24,10 +27,25 @@ namespace UnityEngine
 			if (an || bn) return an && bn;
 			return ReferenceEquals(a, b);
 		}
-		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public override bool Equals(object o) { return o is Object u ? this == u : (o == null && IsNull(this)); }
-		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
+		public static bool operator !=(Object a, Object b)
+		{
+			return !(a == b);
+		}
+
+		public override bool Equals(object o)
+		{
+			return o is Object u ? this == u : (o == null && IsNull(this));
+		}
+
+		public override int GetHashCode()
+		{
+			return base.GetHashCode();
+		}
+
+		public override string ToString()
+		{
+			return name + " (" + GetType().Name + ")";
+		}
 
 		public static void Destroy(Object pObject)
 		{
@@ -43,7 +61,10 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.persistent = true;
 		}
 
-		public static T Instantiate<T>(T pOriginal) where T : Object { return (T)Instantiate((Object)pOriginal); }
+		public static T Instantiate<T>(T pOriginal) where T : Object
+		{
+			return (T)Instantiate((Object)pOriginal);
+		}
 
 		public static Object Instantiate(Object pOriginal)
 		{
@@ -62,7 +83,10 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+		public static T FindObjectOfType<T>() where T : Object
+		{
+			return (T)FindObjectOfType(typeof(T));
+		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
@@ -131,7 +155,10 @@ namespace UnityEngine
 			if (c is MonoBehaviour mb && !isPrefab) Engine.Register(mb);
 		}
 
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		public T AddComponent<T>() where T : Component
+		{
+			return (T)AddComponent(typeof(T));
+		}
 
 		internal void RemoveComponent(Component c)
 		{
@@ -158,7 +185,10 @@ namespace UnityEngine
 			foreach (var c in components) if (!c.destroyed && pType.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+		public T GetComponent<T>()
+		{
+			return (T)(object)GetComponent(typeof(T));
+		}
 
 		public Component GetComponentInChildren(Type pType, bool pIncludeInactive)
 		{
@@ -172,7 +202,10 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public T GetComponentInChildren<T>(bool pIncludeInactive = false) { return (T)(object)GetComponentInChildren(typeof(T), pIncludeInactive); }
+		public T GetComponentInChildren<T>(bool pIncludeInactive = false)
+		{
+			return (T)(object)GetComponentInChildren(typeof(T), pIncludeInactive);
+		}
 
 		public T[] GetComponentsInChildren<T>(bool pIncludeInactive = false)
 		{
@@ -188,7 +221,9 @@ namespace UnityEngine
 			foreach (var child in transform.children.ToArray()) child.gameObject.Collect(pList, pIncludeInactive);
 		}
 
-		/// <summary>Calls the named method on every component that has one, whatever its access.</summary>
+		/// <summary>
+		/// Calls the named method on every component that has one, whatever its access.
+		/// </summary>
 		public void SendMessage(string pMethod)
 		{
 			foreach (var c in components.ToArray())
@@ -198,23 +233,39 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>The object's path from its root, names joined by '/'.</summary>
+		/// <summary>
+		/// The object's path from its root, names joined by '/'.
+		/// </summary>
 		public string path { get { return transform.parent == null ? name : transform.parent.gameObject.path + "/" + name; } }
 	}
 
 	public class Component : Object
 	{
 		GameObject _gameObject;
-		internal void Attach(GameObject pOwner) { _gameObject = pOwner; }
+		internal void Attach(GameObject pOwner)
+		{
+			_gameObject = pOwner;
+		}
 
 		public GameObject gameObject { get { return _gameObject; } }
 		public Transform transform { get { return _gameObject.transform; } }
 		public override string name { get { return _gameObject != null ? _gameObject.name : base.name; } set { if (_gameObject != null) _gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } }
 
-		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public T GetComponentInChildren<T>(bool pIncludeInactive = false) { return gameObject.GetComponentInChildren<T>(pIncludeInactive); }
-		public T[] GetComponentsInChildren<T>(bool pIncludeInactive = false) { return gameObject.GetComponentsInChildren<T>(pIncludeInactive); }
+		public T GetComponent<T>()
+		{
+			return gameObject.GetComponent<T>();
+		}
+
+		public T GetComponentInChildren<T>(bool pIncludeInactive = false)
+		{
+			return gameObject.GetComponentInChildren<T>(pIncludeInactive);
+		}
+
+		public T[] GetComponentsInChildren<T>(bool pIncludeInactive = false)
+		{
+			return gameObject.GetComponentsInChildren<T>(pIncludeInactive);
+		}
 
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -258,7 +309,11 @@ namespace UnityEngine
 		object _waitFor;
 		internal bool done;
 
-		internal Coroutine(MonoBehaviour pOwner, System.Collections.IEnumerator pRoutine) { _owner = pOwner; _stack.Push(pRoutine); }
+		internal Coroutine(MonoBehaviour pOwner, System.Collections.IEnumerator pRoutine)
+		{
+			_owner = pOwner;
+			_stack.Push(pRoutine);
+		}
 
 		internal void Step()
 		{

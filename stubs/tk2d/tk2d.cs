@@ -42,7 +42,9 @@ public class tk2dCamera : MonoBehaviour
 	public int nativeResolutionHeight = 768;
 }
 
-/// <summary>A camera that passes touches to the UI items it sees; while disabled they get none.</summary>
+/// <summary>
+/// A camera that passes touches to the UI items it sees; while disabled they get none.
+/// </summary>
 public class tk2dUICamera : Behaviour
 {
 }
@@ -69,8 +71,10 @@ public class tk2dUIManager : MonoBehaviour
 	}
 }
 
-/// <summary>A touchable UI item. A click reaches it only while the item is active, the UI manager is
-/// enabled and the nearest UI camera above it is enabled.</summary>
+/// <summary>
+/// A touchable UI item. A click reaches it only while the item is active, the UI manager is
+/// enabled and the nearest UI camera above it is enabled.
+/// </summary>
 public class tk2dUIItem : MonoBehaviour
 {
 	public event Action OnClick;
@@ -89,7 +93,9 @@ public class tk2dUIItem : MonoBehaviour
 		}
 	}
 
-	/// <summary>Press and release on the item, as a touch would.</summary>
+	/// <summary>
+	/// Press and release on the item, as a touch would.
+	/// </summary>
 	public bool SimulateClick()
 	{
 		if (!canBeClicked) return false;

@@ -34,10 +34,25 @@ namespace RenvaTra.ChainReaction
 
 		public ITimeProvider timeProvider { get; set; }
 
-		public void Begin() { if(OnBegin != null) OnBegin(); }
-		public void Update() { if(OnUpdate != null) OnUpdate(); }
-		public void End() { if(OnEnd != null) OnEnd(); }
-		public bool CheckComplete() { return OnCheckComplete == null || OnCheckComplete(); }
+		public void Begin()
+		{
+			if(OnBegin != null) OnBegin();
+		}
+
+		public void Update()
+		{
+			if(OnUpdate != null) OnUpdate();
+		}
+
+		public void End()
+		{
+			if(OnEnd != null) OnEnd();
+		}
+
+		public bool CheckComplete()
+		{
+			return OnCheckComplete == null || OnCheckComplete();
+		}
 	}
 
 	/// <summary>
@@ -55,10 +70,17 @@ namespace RenvaTra.ChainReaction
 
 		public ITimeProvider timeProvider { get; set; }
 
-		public void Begin() { _startAt = timeProvider.Now(); }
+		public void Begin()
+		{
+			_startAt = timeProvider.Now();
+		}
+
 		public void Update() {}
 		public void End() {}
-		public bool CheckComplete() { return timeProvider.Now() - _startAt >= _delay; }
+		public bool CheckComplete()
+		{
+			return timeProvider.Now() - _startAt >= _delay;
+		}
 	}
 
 	/// <summary>
@@ -102,7 +124,10 @@ namespace RenvaTra.ChainReaction
 
 		public void End() {}
 
-		public bool CheckComplete() { return _progress >= 1f; }
+		public bool CheckComplete()
+		{
+			return _progress >= 1f;
+		}
 
 		void Change(T pValue)
 		{
@@ -127,7 +152,10 @@ namespace RenvaTra.ChainReaction
 
 		public ITimeProvider timeProvider { get; set; }
 
-		public void Begin() { Advance(); }
+		public void Begin()
+		{
+			Advance();
+		}
 
 		public void Update()
 		{
@@ -143,7 +171,10 @@ namespace RenvaTra.ChainReaction
 
 		public void End() {}
 
-		public bool CheckComplete() { return _done; }
+		public bool CheckComplete()
+		{
+			return _done;
+		}
 
 		void Advance()
 		{
@@ -177,9 +208,15 @@ namespace RenvaTra.ChainReaction
 			get { return _index >= 0 && _index < _events.Count ? _events[_index] : null; }
 		}
 
-		public void Add(IChainReactionEvent pEvent) { _events.Add(pEvent); }
+		public void Add(IChainReactionEvent pEvent)
+		{
+			_events.Add(pEvent);
+		}
 
-		public void Next() { if(_index < _events.Count) _index++; }
+		public void Next()
+		{
+			if(_index < _events.Count) _index++;
+		}
 
 		public void Clear()
 		{
@@ -190,9 +227,19 @@ namespace RenvaTra.ChainReaction
 		/// <summary>
 		/// Drops the queue; a running event is not ended.
 		/// </summary>
-		public void Dispose() { Clear(); }
+		public void Dispose()
+		{
+			Clear();
+		}
 
-		public IEnumerator<IChainReactionEvent> GetEnumerator() { return _events.GetEnumerator(); }
-		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+		public IEnumerator<IChainReactionEvent> GetEnumerator()
+		{
+			return _events.GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return GetEnumerator();
+		}
 	}
 }
