@@ -142,7 +142,7 @@ public class LevelSettings : PRScriptableObject
 
 	public string tournament { get { return this.tournamentType.ToString(); } }
 
-    private void SetColors(Material pMaterial, TeamSettings pSettings, bool pUseAlternative)
+    public static void SetColors(Material pMaterial, TeamSettings pSettings, bool pUseAlternative)
     {
         // The alternative replaces colours 1 to 3 with awayColor; colours 4 to 6 are always the
         // team's own.

@@ -14,11 +14,6 @@ public class TeamMaterials : PRScriptableObject
 	/// </summary>
 	public void SetHomeTeamColors(TeamSettings pTeam)
 	{
-		homeTeam.SetColor("_Color1", pTeam.color1);
-		homeTeam.SetColor("_Color2", pTeam.color2);
-		homeTeam.SetColor("_Color3", pTeam.color3);
-		homeTeam.SetColor("_Color4", pTeam.color4);
-		homeTeam.SetColor("_Color5", pTeam.color5);
-		homeTeam.SetColor("_Color6", pTeam.color6);
+		LevelSettings.SetColors(homeTeam, pTeam, false);
 	}
 }
