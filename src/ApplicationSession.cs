@@ -160,11 +160,11 @@ public class ApplicationSession
 	public void Load(){
 		string languageCode = ApplicationLanguages.languageCode;
 		if(languageCode == "none"){
-			// Only English and Chinese system languages map to their own codes, and any other
-			// language falls back to "en".
+			// Only English and Chinese system languages, simplified and traditional included, map to
+			// their own codes, and any other language falls back to "en".
 			languageCode = Application.systemLanguage switch{
 				SystemLanguage.English => "en",
-				SystemLanguage.Chinese => "cn",
+				SystemLanguage.Chinese or SystemLanguage.ChineseSimplified or SystemLanguage.ChineseTraditional => "cn",
 				_ => "en",
 			};
 		}

@@ -85,10 +85,10 @@ public class LevelPack : PRScriptableObject
     public int GetCollectedStars()
     {
         var collectedStars = 0;
-        // One star for each level whose record equals its turns.
+        // One star for each level in the STAR state, whose record is at or under its turns.
         foreach (var levelSetting in levels)
         {
-            if (levelSetting.record == levelSetting.turns)
+            if (levelSetting.state == LevelSettings.State.STAR)
                 collectedStars++;
         }
 

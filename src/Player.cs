@@ -46,14 +46,14 @@ public class Player : PlayerBase, IStepAgent
     {
 	    base.OnValidation(pResultHandler);
 	    
-	    // A player type with no case here leaves _appearancePool unassigned, and Prepare fetches
-	    // from it.
+	    // A player type with no case of its own, such as SLENDER, takes the normal look.
 	    switch (playerType)
 	    {
 		    case PlayerType.BLOCKER : _appearancePool = this.GetPool<PlayerBlockerAppearancePool>(); break;
 		    case PlayerType.NORMAL : _appearancePool = this.GetPool<PlayerNormalAppearancePool>(); break;
 		    case PlayerType.DRIBBLER : _appearancePool = this.GetPool<PlayerDribblerAppearancePool>(); break;
 		    case PlayerType.STATIC : _appearancePool = this.GetPool<PlayerStaticAppearancePool>(); break;
+		    default : _appearancePool = this.GetPool<PlayerNormalAppearancePool>(); break;
 	    }
     }
 
@@ -177,8 +177,9 @@ public class Player : PlayerBase, IStepAgent
 				LookAt(ballReference.ShootTarget);
 				
 				// The ball is placed at the foot before the shoot animation. It only steps once
-				// the animation calls OnGoal.
+				// the animation calls OnGoal, and the turn waits for that step from here on.
 				ballReference.Move(ballPosition, false);
+				_ballStepInAction = true;
 				_appearance.TriggerEvent(AvatarEvents.SHOOT, OnGoal);
 
 				break;

@@ -49,8 +49,9 @@ public class FrameworkTests
 		var values = new List<float>();
 		var shortLerp = new ChainReactionLerpEvent<float>(0f, 10f, 1f, Mathf.Lerp, v => values.Add(v));
 		var longDelay = new ChainReactionDelayEvent(2f);
+		bool ended = false;
 		var chain = NewChain();
-		chain.Add(new ChainReactionGroupEvent(shortLerp, longDelay));
+		chain.Add(new ChainReactionGroupEvent(shortLerp, longDelay, new ChainReactionEvent { OnEnd = () => ended = true }));
 		bool after = false;
 		chain.AddAction(() => after = true);
 		Tick(chain, 0);
@@ -63,6 +64,7 @@ public class FrameworkTests
 		Tick(chain, 1f);
 		Tick(chain, 0);
 		Assert.True(after);
+		Assert.True(ended);
 	}
 
 	IEnumerator Steps(List<string> pLog)

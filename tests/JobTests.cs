@@ -20,6 +20,16 @@ public class JobTests
 
 		Host.Start("Arena");
 		Assert.Equal("state: ApplicationHomeState", Play.Run("wait 10", "screen").Split('\n')[1]);
+
+		Application.systemLanguage = SystemLanguage.ChineseSimplified;
+		try
+		{
+			Assert.Contains("\"官方专辑\" (Font Chinese)", Play.Launch() + Play.Screen());
+		}
+		finally
+		{
+			Application.systemLanguage = SystemLanguage.English;
+		}
 	}
 
 	[Fact]
@@ -42,10 +52,10 @@ public class JobTests
 	[Fact]
 	public void PackSelectShowsStatesAndStarsAndGoesBack()
 	{
-		Play.LaunchWithRecords(("PACK1-1", 4));
+		Play.LaunchWithRecords(("PACK1-1", 4), ("PACK1-2", 3));
 		string packs = Play.Run("click Button Play", "wait 2", "screen");
 		Assert.Contains("PackButton-1 [pack_partly_unlocked]", packs);
-		Assert.Contains("PackButton-1/SubTitle: \"1/3\"", packs);
+		Assert.Contains("PackButton-1/SubTitle: \"2/3\"", packs);
 		Assert.Contains("PackButton-2 [pack_locked]", packs);
 		Assert.Contains("button Button-Restore", packs);
 		var music = UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying && a.name.StartsWith("Audio Music"));
@@ -103,6 +113,7 @@ public class JobTests
 		Assert.Contains("player Striker NORMAL on B (DEFAULT), holds the ball", first);
 		Assert.Contains("opponent Defender NORMAL on F", first);
 		Assert.Contains("Button-SuperShot/Text: \"0\"", Play.Run("click Button-SuperShot", "wait 0.5", "screen"));
+		Assert.Equal(PlayerBase.State.SHOOT, Play.Session().gamesession.players.Single().action);
 		string end = Play.Run("wait 4", "screen");
 		Assert.Contains("turn 2, scored", end);
 		Assert.Contains("goalkeeper (GoalieThrow", end);

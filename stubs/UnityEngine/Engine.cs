@@ -328,7 +328,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SystemLanguage { English, Chinese }
+	public enum SystemLanguage { English, Chinese, ChineseSimplified, ChineseTraditional }
 	public enum RuntimePlatform { LinuxPlayer, WindowsEditor, OSXEditor }
 	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 

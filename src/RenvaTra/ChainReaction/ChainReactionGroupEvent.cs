@@ -63,11 +63,12 @@ namespace RenvaTra.ChainReaction
 			bool result = true;
 			
 			// Walks backwards so RemoveAt does not shift entries not yet checked; finished
-			// children are dropped and never updated again.
+			// children are ended, then dropped and never updated again.
 			for(int i = eventList.Count - 1; i >= 0; i--)
 			{
 				if(eventList[i].CheckComplete())
 				{
+					eventList[i].End();
 					eventList.RemoveAt(i);
 				}
 			}
