@@ -88,7 +88,7 @@ public class ApplicationGlobalizer
 				currentLanguage = _defaultLanguage;				
 			}
 			
-			isLocaleFound = true;
+			isLocaleFound = locale != null;
 		}
 		else
 		{

@@ -22,11 +22,11 @@ public abstract class CharacterAppearance : PVMonobehaviour
 	#endregion
 	
 	/// <summary>
-	/// Always fires the first name given, so at least one name is required.
+	/// Fires one of the names given, picked at random, so at least one name is required.
 	/// </summary>
 	public void TriggerRandomEvent(params string[] pEvents)
 	{
-		TriggerEvent(pEvents[0]);
+		TriggerEvent(pEvents[UnityEngine.Random.Range(0, pEvents.Length)]);
 	}
 	
 	public virtual void Show()

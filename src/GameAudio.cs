@@ -109,15 +109,15 @@ public static class GameAudio
 
     static void Music(float pVolume, float pDuration = 2)
     {
-        // The loop starts at volume 1 and the fade then brings it to the requested level, so
-        // switching to OFF still starts the loop and fades it to silence.
+        // The loop starts silent and the fade then brings it to the requested level, so
+        // switching to OFF still starts the loop but it stays silent.
         if (_audioMusic == null)
         {
             _audioMusic = CreateOrSelectAudio(_audioMusic, "Music Loop");
         }
         if (!_audioMusic.isPlaying)
         {
-            _audioMusic.Play(0, 1, true);
+            _audioMusic.Play(0, 0, true);
         }
         _audioMusic.Fade(pVolume, pDuration);
     }

@@ -27,7 +27,7 @@ public class GoalkeeperAppearance : PVMonobehaviour
 	
 	public void TriggerRandomEvent(params string[] pEvents)
 	{
-		Trigger(pEvents[0]);
+		Trigger(pEvents[UnityEngine.Random.Range(0, pEvents.Length)]);
 	}
 	
 	/// <summary>

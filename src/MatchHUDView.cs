@@ -85,7 +85,11 @@ public class MatchHUDView : LocalizedView
 		// A new call cancels pulses still running.
 		_animationChain.Clear();
 		if (pFrom >= pTo)
+		{
+			// No pulse for a count that does not grow; the label just shows it.
+			_labelSuperShot.text = string.Format("{0}", pTo);
 			return;
+		}
 		
 		const float scale = 1.4f;
 		const float animationTime = 0.14f;

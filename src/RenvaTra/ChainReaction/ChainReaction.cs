@@ -50,8 +50,8 @@ namespace RenvaTra.ChainReaction
 
 		public string ToString(){
 			StringBuilder sb = new StringBuilder();
-			string debug = string.Empty;
 			foreach(IChainReactionEvent pEvent in _list){
+				string debug = string.Empty;
 				if(pEvent.GetType() == typeof(ChainReactionEvent)){
 					ChainReactionEvent refr = (ChainReactionEvent)pEvent;
 					debug = string.Format("OnBegin: {0},\tOnUpdate: {1},\tOnEnd: {2}",
