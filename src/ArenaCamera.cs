@@ -228,17 +228,17 @@ public class ArenaCamera : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The local x becomes yaw and the local y becomes pitch. For example, x = -30 gives yaw 15 and
-	/// pitch 41.5, and x = 0 gives yaw 25 and pitch 40.
+	/// The position's x sets yaw and pitch. For example, x = -30 gives yaw 15 and pitch 41.5, and
+	/// x = 0 gives yaw 25 and pitch 40.
 	/// </summary>
 	private void UpdateCameraByPosition(Vector3 pPosition)
 	{
 		transform.position = _poi = pPosition;
 
-		var x = 25f + _poi.x / 3.0f;
-		var y = 40f - _poi.x / 20.0f;
+		var yaw = 25f + _poi.x / 3.0f;
+		var pitch = 40f - _poi.x / 20.0f;
 
-		transform.eulerAngles = new Vector3(y, x, transform.eulerAngles.z);
+		transform.eulerAngles = new Vector3(pitch, yaw, transform.eulerAngles.z);
 	}
 
 	public void AlignToBall()
