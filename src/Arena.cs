@@ -102,7 +102,7 @@ public class Arena : PVMonobehaviour
             {
                 if(animator != null)
                 {
-                    animator.SetTrigger("ImmediateSpawn");                    
+                    animator.SetTrigger(AvatarEvents.IMMEDIATE_SPAWN);                    
                 }
             }
         }
@@ -119,7 +119,7 @@ public class Arena : PVMonobehaviour
             {
                 if(animator != null)
                 {
-                    animator.SetTrigger("Absolve");
+                    animator.SetTrigger(AvatarEvents.ABSOLVE);
                 }
             }
         }

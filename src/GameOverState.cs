@@ -16,11 +16,11 @@ class GameOverState : GameBaseState {
 			
 			foreach(Player p in session.players) {
 				if(p.hasBall) {
-					p.TriggerEvent("CheeringGoal");
+					p.TriggerEvent(AvatarEvents.CHEERING_GOAL);
 				} else {
 					// The ball carrier always plays the goal cheer; everyone else plays a random
 					// cheer from this list.
-					p.TriggerRandomEvent(new string[] { "CheeringTeam", "CheeringJump", "CheeringTwist", "CheeringVolt" });
+					p.TriggerRandomEvent(AvatarEvents.CHEERING_TEAM, AvatarEvents.CHEERING_JUMP, AvatarEvents.CHEERING_TWIST, AvatarEvents.CHEERING_VOLT);
 				}
 			}
 			// Success waits 1s and failure 2s before the session is told the result.
