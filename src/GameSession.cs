@@ -169,7 +169,7 @@ public class GameSession
 	/// </summary>
 	public Player GetPlayerClosestToPosition(Player[] pPlayers, Vector3 pPosition)
 	{
-		Player retr = null;
+		Player closestPlayer = null;
 		var closest = float.MaxValue;
 		foreach(var p in pPlayers)
 		{
@@ -177,11 +177,11 @@ public class GameSession
 			if(distance < closest)
 			{
 				closest = distance;
-				retr = p;
+				closestPlayer = p;
 			}
 		}
 
-		return retr;
+		return closestPlayer;
 	}
 
 	public void SelectPlayer(PlayerBase pPlayer)
