@@ -7,8 +7,8 @@ using RenvaTra.ChainReaction;
 /// </summary>
 public class PresentedByView : View
 {
-	private tk2dSprite _sprite1 = null;
-	private tk2dSprite _sprite2 = null;
+	private tk2dSprite _spriteRenmerex = null;
+	private tk2dSprite _spriteRenvaTra = null;
 
 	public PresentedByView()
 	{
@@ -16,8 +16,8 @@ public class PresentedByView : View
 	
 	override protected void OnValidateGUIElement(ValidationResultHandler pResultHandler)
 	{
-		_sprite1 = GetElement<tk2dSprite>("*/Sprite-RENMEREX");
-		_sprite2 = GetElement<tk2dSprite>("*/Sprite-RenvaTra");
+		_spriteRenmerex = GetElement<tk2dSprite>("*/Sprite-RENMEREX");
+		_spriteRenvaTra = GetElement<tk2dSprite>("*/Sprite-RenvaTra");
 	}
 	
 	override protected void OnViewEnabled()
