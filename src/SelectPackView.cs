@@ -45,7 +45,7 @@ public class SelectPackView : LocalizedView
 		{
 			var button = buttons[i];
 			var pack = LevelDatabase.GetPackByIndex(i);
-			button.onClick = OnClickLevelButton;
+			button.onClick = OnClickPackButton;
 			// Title keys count from 1, so pack index 0 uses "PackSelect/Pack-1". The subtitle is
 			// collected over total stars, for example "12/48".
 			var title = GetText(string.Format("PackSelect/Pack-{0}", pack.index+1));
@@ -65,7 +65,7 @@ public class SelectPackView : LocalizedView
 		}
 	}
 
-	private void OnClickLevelButton(SimpleButton pButton)
+	private void OnClickPackButton(SimpleButton pButton)
 	{
 		// FindIndex returns -1 for a button not in the list.
 		OnSelectPack(buttons.FindIndex(p => p == pButton));
