@@ -153,13 +153,13 @@ public class ViewManager : MonoBehaviour {
 	protected void InitViews(){
 		views = GetComponentsInChildren<View>();
 		
-		HashSet<Type> _tids = new HashSet<Type>();
+		HashSet<Type> viewTypes = new HashSet<Type>();
 		for(int i = 0; i < views.Length; i++){
-			Type _type = views[i].GetType();
-			if(_tids.Contains(_type)) 
-				Debug.LogError("Duplicate view types." + _type + " " + views[i]);
+			Type viewType = views[i].GetType();
+			if(viewTypes.Contains(viewType)) 
+				Debug.LogError("Duplicate view types." + viewType + " " + views[i]);
 			else
-				_tids.Add(_type);
+				viewTypes.Add(viewType);
 							
 			// Validation runs before Hide because Hide uses the sequence players that validation
 			// assigns.

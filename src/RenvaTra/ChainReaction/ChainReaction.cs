@@ -50,16 +50,16 @@ namespace RenvaTra.ChainReaction
 
 		public string ToString(){
 			StringBuilder sb = new StringBuilder();
-			foreach(IChainReactionEvent pEvent in _list){
+			foreach(IChainReactionEvent chainEvent in _list){
 				string debug = string.Empty;
-				if(pEvent.GetType() == typeof(ChainReactionEvent)){
-					ChainReactionEvent refr = (ChainReactionEvent)pEvent;
+				if(chainEvent.GetType() == typeof(ChainReactionEvent)){
+					ChainReactionEvent plainEvent = (ChainReactionEvent)chainEvent;
 					debug = string.Format("OnBegin: {0},\tOnUpdate: {1},\tOnEnd: {2}",
-					                      refr.OnBegin == null ? "null" : "true",
-					                      refr.OnUpdate == null ? "null" : "true",
-					                      refr.OnEnd == null ? "null" : "true");
+					                      plainEvent.OnBegin == null ? "null" : "true",
+					                      plainEvent.OnUpdate == null ? "null" : "true",
+					                      plainEvent.OnEnd == null ? "null" : "true");
 				}
-				sb.Append(string.Format("{0}: {1}\n", pEvent.GetType(),debug));
+				sb.Append(string.Format("{0}: {1}\n", chainEvent.GetType(),debug));
 
 			}
 			return sb.ToString();
