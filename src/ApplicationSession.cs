@@ -97,11 +97,10 @@ public class ApplicationSession
 	}
 
 	public void ChangeLanguage(ApplicationLanguages.Languages pLanguage){
-		LocaleSetting pLocale = FindLocaleSetting(pLanguage);
+		LocaleSetting localeSetting = FindLocaleSetting(pLanguage);
 		
-		if(pLocale != null){
-			LocaleSetting previousLocale = locale;
-			locale = pLocale;
+		if(localeSetting != null){
+			locale = localeSetting;
 			ApplicationLanguages.languageCode = locale.languageCode;
 			ApplicationLanguages.language = locale.language;
 			
