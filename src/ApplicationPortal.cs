@@ -16,7 +16,7 @@ public class ApplicationPortal : MonoBehaviour {
 	
 	ApplicationRunner runner{
 		get{
-			return FindObjectOfType(typeof(ApplicationRunner)) as ApplicationRunner;
+			return FindObjectOfType<ApplicationRunner>();
 		}
 	}
 	

@@ -115,7 +115,7 @@ public class GenericPopupView : LocalizedView
         // "Popup/<id>/" text keys.
         PopupFlow flow = new PopupFlow()
         {
-            identifier = string.Format("{0}", pIdentifier),
+            identifier = pIdentifier,
             title = GetText(string.Format("Popup/{0}/Title", pIdentifier)),
             info = GetText(string.Format("Popup/{0}/Info", pIdentifier)),
             extra = string.Empty,

@@ -168,7 +168,7 @@ public class LevelSettings : PRScriptableObject
 		var teamMaterials = PRDatabase.GetFirstAttribute<TeamMaterials>();
 
         // True only when both teams share a tag other than STANDARD.
-        var useAlternativeColor = homeTeam.hasColorTag && homeTeam.colorTag == awayTeam.colorTag ? true : false;
+        var useAlternativeColor = homeTeam.hasColorTag && homeTeam.colorTag == awayTeam.colorTag;
 
         if (pIsHomeTeam)
         {
