@@ -98,8 +98,7 @@ public class ApplicationGlobalizer
 
 		if(isLocaleFound == true)
 		{
-			string text = locale.text;
-			_dictionary = JSON.JsonDecode(text) as Dictionary<string, System.Object>;
+			_dictionary = JSON.JsonDecode(locale.text) as Dictionary<string, System.Object>;
 
 			// pOnComplete runs before isReady is set and OnReady is raised.
 			if(pOnComplete != null)

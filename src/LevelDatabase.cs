@@ -167,15 +167,13 @@ public class LevelSaveData
 		if(saveStr != string.Empty)
 		{
 			var node = JohJSON.JSONNode.CreateFromString(saveStr);
-			var data = new LevelSaveData()
+			return new LevelSaveData()
 			{
 				identifier = node["identifier"].asText,
 				winner = node["winner"].asText,
 				loser = node["loser"].asText,
 				turns = node["turns"].asInt
 			};
-
-			return data;
 		}
 		else
 		{

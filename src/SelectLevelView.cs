@@ -45,7 +45,6 @@ public class SelectLevelView : LocalizedView
 	
 	override protected void OnViewEnabled()
 	{
-		int id = 0;
 		for (int i = 0; i < buttons.Count; i++)
 		{
 			LevelButton levelButton = buttons[i];
@@ -53,7 +52,6 @@ public class SelectLevelView : LocalizedView
 			// Reads the pack set by SetContent.
 			levelButton.SetState(LevelDatabase.GetLevelState(_pack, i+1));
 			levelButton.SetText((i+1).ToString());
-			id ++;
 		}
 		_labelHeadline.text = GetText("LevelSelect/Title");
 	}

@@ -48,11 +48,9 @@ public class SelectTeamView : LocalizedView
 				break;
 			
 			var button = buttons[i];
-			// Per-iteration copy, so each button's handler keeps its own team.
-			var teamX = team;
 			button.SetContent(team.flagSprite);
 			button.onClick = delegate(SimpleButton pButton) {
-				OnClickTeamButton(teamX);
+				OnClickTeamButton(team);
 			};
 			i++;
 		}
