@@ -54,22 +54,22 @@ public class ApplicationMatchBeginState : ApplicationBaseState
             switch (session.currentLevel.tutorial)
             {
                 case LevelSettings.Tutorial.PASS:
-                    view.ShowInstructions("Pass", ContinueToMatch);
+                    view.ShowInstructions(GenericPopupView.PASS, ContinueToMatch);
                     break;
                 case LevelSettings.Tutorial.SHOOT:
                     view.ShowInstructions("Shoot", ContinueToMatch);
                     break;
                 case LevelSettings.Tutorial.TOGGLE:
-                    view.ShowInstructions("Toggle", ContinueToMatch);
+                    view.ShowInstructions(GenericPopupView.TOGGLE, ContinueToMatch);
                     break;
                 case LevelSettings.Tutorial.DRIBBLER:
-                    view.ShowInstructions("Dribbler", ContinueToMatch);
+                    view.ShowInstructions(GenericPopupView.DRIBBLER, ContinueToMatch);
                     break;
                 case LevelSettings.Tutorial.BLOCKER:
-                    view.ShowInstructions("Blocker", ContinueToMatch);
+                    view.ShowInstructions(GenericPopupView.BLOCKER, ContinueToMatch);
                     break;
                 case LevelSettings.Tutorial.TURRET:
-                    view.ShowInstructions("Turret", ContinueToMatch);
+                    view.ShowInstructions(GenericPopupView.TURRET, ContinueToMatch);
                     break;
             }
 

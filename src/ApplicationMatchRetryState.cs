@@ -79,7 +79,7 @@ internal class ApplicationMatchRetryState : ApplicationBaseState
 		var popup = session.viewmanager.AddToActiveViews<GenericPopupView>();
 		var flow = new PopupFlow
 		{
-			identifier = "SuperShot",
+			identifier = GenericPopupView.SUPERSHOT,
 			title = GetText("Popup/SuperShotGift/Title"),
 			info = GetText("Popup/SuperShotGift/Info"),
 			OnContinue = delegate {
@@ -96,7 +96,7 @@ internal class ApplicationMatchRetryState : ApplicationBaseState
 		var popup = session.viewmanager.AddToActiveViews<GenericPopupView>();
 		var flow = new PopupFlow
 		{
-			identifier = "SuperShot",
+			identifier = GenericPopupView.SUPERSHOT,
 			title = GetText("Popup/SuperShotUseHint/Title"),
 			info = GetText("Popup/SuperShotUseHint/Info"),
 			OnContinue = delegate {
