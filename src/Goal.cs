@@ -8,10 +8,10 @@ public class Goal : Interactable
 	
 	public Vector3[] positions;
 	/// <summary>
-	/// Hides the inherited width and height with fixed defaults of 8 and 4.
+	/// Width and height, 8 and 4 by default.
 	/// </summary>
-	public new float width = 8f;
-	public new float height = 4f;
+	public float width = 8f;
+	public float height = 4f;
 	
 	/* Public methods */
 	
