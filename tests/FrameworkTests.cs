@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The framework rules the jobs rest on: chains, dependency loading and pools.
+/// The framework rules the game rests on: chains, dependency loading and pools.
 /// </summary>
 public class FrameworkTests
 {

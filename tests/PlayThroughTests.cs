@@ -3,9 +3,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of the guide, each through the host from a fresh start.
+/// One test a part of the game, each played through the host from a fresh start.
 /// </summary>
-public class JobTests
+public class PlayThroughTests
 {
 	[Fact]
 	public void LaunchShowsLoadingThenPresentedByThenHome()
