@@ -10,21 +10,21 @@ using RenvaTra.ChainReaction;
 
 public class ApplicationLoader : MonoBehaviour {
 	AsyncOperation _async;
-	ViewManager _view;
+	ViewManager _viewManager;
 	bool _booting;
 	ChainReaction _chain = new ChainReaction();
 
 	float _delay = 1.6f;// seconds
 
 	void Start(){
-		_view = GetComponent<ViewManager>();
+		_viewManager = GetComponent<ViewManager>();
 
-		_chain.AddAction(() => _view.AddToActiveViews<LoadingView>());
+		_chain.AddAction(() => _viewManager.AddToActiveViews<LoadingView>());
 		_chain.AddAction(() => StartCoroutine(LoadBootAsync()));
-		_chain.WaitUntil(() => !_view.IsInTransition());
+		_chain.WaitUntil(() => !_viewManager.IsInTransition());
 		_chain.WaitUntil(() => isLoaded);
-		_chain.AddAction(() => _view.RemoveAllActiveViews() );
-		_chain.WaitUntil(() => !_view.IsInTransition());
+		_chain.AddAction(() => _viewManager.RemoveAllActiveViews() );
+		_chain.WaitUntil(() => !_viewManager.IsInTransition());
 		_chain.AddAction(() => _async.allowSceneActivation = true);
 	}
 	
@@ -46,7 +46,7 @@ public class ApplicationLoader : MonoBehaviour {
 
 		_delay -= Time.deltaTime;
 		
-		if(_async != null && _view != null){
+		if(_async != null && _viewManager != null){
 			Debug.Log(string.Format("Loading {0}%",_async.progress));
 			
 			if(_async.progress >= 0.9f && !_booting){
