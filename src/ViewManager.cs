@@ -32,11 +32,11 @@ public class ViewManager : MonoBehaviour {
 	
 	[ContextMenu("Spread out Views")]
 	void SpreadViews(){
-		View[] _views = GetComponentsInChildren<View>();
+		View[] childViews = GetComponentsInChildren<View>();
 		
-		if(_views.Length == 0) return;
+		if(childViews.Length == 0) return;
 		
-		View v = _views[0];
+		View v = childViews[0];
 		
 		if(v == null) return;
 		
@@ -44,13 +44,13 @@ public class ViewManager : MonoBehaviour {
 		
 		// Lays the views on a near-square grid spaced three screen sizes apart: 5 views give width
 		// 3, so they fill columns 0-2 of row 0, then columns 0-1 of row 1.
-		int width = Mathf.CeilToInt(Mathf.Sqrt(_views.Length));
+		int width = Mathf.CeilToInt(Mathf.Sqrt(childViews.Length));
 		int c = 0, r = 0;
 		
-		for(int i = 0; i < _views.Length; i++){
+		for(int i = 0; i < childViews.Length; i++){
 			Vector3 p = new Vector3(c * cam.nativeResolutionWidth * 3, - r * cam.nativeResolutionHeight * 3,0);
-			Debug.Log("Placing " + _views[i].name + " at " + p + "(c: " + c + " r:" + r + ")");
-			_views[i].transform.position = p;
+			Debug.Log("Placing " + childViews[i].name + " at " + p + "(c: " + c + " r:" + r + ")");
+			childViews[i].transform.position = p;
 
 			c++;
 			if(c >= width){
@@ -66,17 +66,17 @@ public class ViewManager : MonoBehaviour {
 	}
 	
 	public T AddToActiveViews<T>() where T : View{
-		T _view = this.GetView<T>();
-		ActiveViews.Add(_view);
+		T view = this.GetView<T>();
+		ActiveViews.Add(view);
 		BeginTransitionActiveViews();
-		return _view;
+		return view;
 	}
 	
 	public T RemoveFromActiveViews<T>() where T : View{
-		T _view = this.GetView<T>();
-		ActiveViews.Remove(_view);
+		T view = this.GetView<T>();
+		ActiveViews.Remove(view);
 		BeginTransitionActiveViews();
-		return _view;
+		return view;
 	}
 	
 	/// <summary>
